@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+[System.Serializable, CreateAssetMenu(menuName = "Scriptables/ObjectContainer")]
+public class ObjectContainer : ScriptableObject
+{
+    public List<GameObject> objects;
+}

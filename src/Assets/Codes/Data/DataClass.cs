@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Blog
+{
+    public class DataClass
+    {
+        public DataClass()
+        {
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class EventTest : MonoBehaviour
+{
+    private const float inchToCm = 2.54f;
+
+    [SerializeField]
+    private EventSystem eventSystem;
+
+    // Drag threshold in centimeters
+    [SerializeField]
+    private float dragThresholdCM = 0.5f;
+    
+    void Start()
+    {
+        if (eventSystem == null)
+            eventSystem = GetComponent<EventSystem>();
+        SetDragThreshold();
+    }
+
+    private void SetDragThreshold()
+    {
+        if (eventSystem != null)
+            eventSystem.pixelDragThreshold = (int)(dragThresholdCM * Screen.dpi / inchToCm);
+    }
+}

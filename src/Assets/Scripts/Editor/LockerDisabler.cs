@@ -1,0 +1,15 @@
+namespace Blog
+{
+    using UnityEngine;
+
+    public class LockerDisabler : MonoBehaviour
+    {
+        [HideInInspector]
+        public EditorScrollItem parentScript;
+       
+
+        
+       
+
+    }
+}

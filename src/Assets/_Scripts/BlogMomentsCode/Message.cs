@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Blog
+{
+    public class Message : MonoBehaviour
+    {
+        public TextBoxShadow textScript;
+
+        public void RemoveTextBoxShadow()
+        {
+            if (textScript != null)
+            {
+                Destroy(textScript);
+            }
+        }
+    }
+}
