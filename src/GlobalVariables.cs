@@ -636,11 +636,11 @@ namespace Blog
         }
 		public static string GetAvatarClothesColorKey()
 		{
-            return GetAvatarParameter("AvatartShadeColor");
+            return GetAvatarParameter("AvatarClothesColor");
         }
         public static MyColor GetAvatarClothesColor()
         {
-            return storyBook.GetShadeColor(GetAvatarClothesColorKey());
+            return storyBook.GetClothesColor(GetAvatarClothesColorKey());
         }
 
         public static void SetAvatartSkinColor(string idSkinColor)

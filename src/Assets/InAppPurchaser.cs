@@ -139,7 +139,7 @@ public class InAppPurchaser : MonoBehaviour, IStoreListener
 		}
 		else
 		{
-			if(PlayerPrefs.GetInt("AllItemsUnlocked") == 1)
+			if(PlayerPrefs.GetInt("AllClothesUnlocked") == 1)
 				ZenvirixCMS.Instance.EnableAds("disable");
 			else
 				ZenvirixCMS.Instance.EnableAds("reward");

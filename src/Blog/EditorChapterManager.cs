@@ -587,10 +587,10 @@ namespace Blog
 
             }
 
-            actorMe.actorClothesControl.currentlyEquipped = startClothesData.indexes;
-            actorMe.actorClothesControl.currentColors = startClothesData.colors;
+            actorMe.actorClothesControl.currentlyEquipped = new List<int>(startClothesData.indexes);
+            actorMe.actorClothesControl.currentColors = new List<Color>(startClothesData.colors);
 
-            actorMe.actorClothesControl.ClothesSetting();
+            actorMe.actorClothesControl.ClothesSettingFunc();
             actorMe.actorClothesControl.PaintClothes();
 
             actorMe.SetClothes(GlobalVariables.GetAvatartClothesType().idClothes);
@@ -890,6 +890,7 @@ namespace Blog
             }
 
             prefab.SetActive(false); // Sakrivanje prefaba cipa da ne bude vidljiv
+            prefab2.SetActive(false);
         }
 
 

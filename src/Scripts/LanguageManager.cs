@@ -24,7 +24,7 @@ public class LanguageManager : MonoBehaviour
 
 	public static string chosenLanguage = "_eng";
 
-	public static string badLanguages = "_ch_jp_ar_ir";
+	public static string badLanguages = "_ch_ja_ar_ir";
 
 	public static string badLanguages2 = "_ko";
 

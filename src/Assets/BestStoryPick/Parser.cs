@@ -6,6 +6,7 @@ using System.Xml;
 using System.Xml.Linq;
 using System;
 using System.Text;
+using Common.Quest;
 
 namespace Blog{
 
@@ -448,19 +449,19 @@ namespace Blog{
 				                     					new XElement("Outfit",
 									 						  new XElement ("OutfitPart",
 											  					new XElement ("Index",0),
-											  					new XElement ("Color","FFFFFF")),
+											  					new XElement ("Color","#FFFFFF")),
 									 						  new XElement ("OutfitPart",
 											  					new XElement ("Index",0),
-											  					new XElement ("Color","FFFFFF")),
+											  					new XElement ("Color","#FFFFFF")),
 									 						  new XElement ("OutfitPart",
 											  					new XElement ("Index",0),
-											  					new XElement ("Color","FFFFFF")),
+											  					new XElement ("Color","#FFFFFF")),
 									 						  new XElement ("OutfitPart",
 											  					new XElement ("Index",0),
-											  					new XElement ("Color","FFFFFF")),
+											  					new XElement ("Color","#FFFFFF")),
 									 						  new XElement ("OutfitPart",
 											  					new XElement ("Index",0),
-											  					new XElement ("Color","FFFFFF")))));
+											  					new XElement ("Color","#FFFFFF")))));
 					
 					using (XmlTextWriter writer = new XmlTextWriter (Application.persistentDataPath+"/Clothes.xml", new UTF8Encoding (false))) {
 						clothesState.Save (writer);

@@ -130,6 +130,7 @@ public class AplicationOptionController : MonoBehaviour
 
     public void RateApp()
     {
+        Application.OpenURL(Aplikacija.Instance.rateUrlGooglePlay);
     }
 
     public void SetName(TextMeshProUGUI txtName)

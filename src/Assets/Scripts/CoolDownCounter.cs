@@ -102,13 +102,13 @@ namespace Blog
                 timeTillUnlock = timeTillUnlock.Subtract(tick);
                 if (timeTillUnlock > System.TimeSpan.Zero)
                 {
-                    if (timeTillUnlock.Days > 1)
+                    if (timeTillUnlock.Days > 0)
                     {
                         counter.text = timeTillUnlock.Days + " "+LanguageManager.days;
                     }
                     else
                     {
-                        if (timeTillUnlock.Hours > 1)
+                        if (timeTillUnlock.Hours > 0)
                         {
                             counter.text = timeTillUnlock.Hours + "h";
                         }
@@ -126,7 +126,7 @@ namespace Blog
                         if(SceneManager.GetActiveScene().name=="EndMenu" || ChapterPreview.instance.chapterToUnlock==gameObject){
                             ChapterPreview.instance.locker.SetActive(false);
                         }
-                        if (!this.gameObject.name.Contains("2"))//ostavlja prvi chapter zakljucan
+                        if (this.gameObject.name != "2")//ostavlja prvi chapter zakljucan
                         {
                             GlobalVariables.storyBook.SetChapterUnlock(GlobalVariables.storyBook.listChapter[int.Parse(this.gameObject.name) - 1]);
 

@@ -135,7 +135,7 @@ namespace Blog
 
         public void UnlockWithCoins()
         {
-            if (ShopManager.instance.GetCoins() > cost)
+            if (ShopManager.instance.GetCoins() >= cost)
             {
                 ShopManager.instance.DecreaseCoins(cost);
                 UpdateUnlocks();
@@ -144,6 +144,7 @@ namespace Blog
             {
                 Debug.Log("Nedovoljno coina");
                 ShopManager.instance.DisplayShop();
+                return;
             }
 
             if (isSpecialItem)

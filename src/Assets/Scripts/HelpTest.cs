@@ -302,13 +302,15 @@ namespace Blog
 
         static public void CheckTestOnBtn()
         {
+            if (GameObject.Find("Canvas/MainMenu") == null)
+                return;
             if (GlobalVariables.strMyName.Contains("Testeric"))
             {
-                GameObject.Find("Canvas/MainMenu/TestON").SetActive(true);
+                GameObject.Find("Canvas/MainMenu").transform.Find("TestON").gameObject.SetActive(true);
             }
             else
             {
-                GameObject.Find("Canvas/MainMenu/TestON").SetActive(false);
+                GameObject.Find("Canvas/MainMenu").transform.Find("TestON").gameObject.SetActive(false);
             }
         }
 

@@ -57,6 +57,7 @@ public class PopUpManager : MonoBehaviour
         ShowPopUpMenu();
         textMessage.text = LanguageManager.rewardText;
         loyaltyTitle.GetComponent<TextMeshProUGUI>().text = LanguageManager.loyalty;
+        loyaltyTitle.gameObject.SetActive(true);
     }
 
     public void ShowPurchaseSuccessful()

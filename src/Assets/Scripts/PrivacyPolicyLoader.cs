@@ -96,10 +96,16 @@ public class PrivacyPolicyLoader : MonoBehaviour
 
     public void DisablePanel()
     {
+        privacyPanel.alpha = 0;
+        privacyPanel.blocksRaycasts = false;
+        privacyPanel.interactable = false;
     }
 
     public void EnablePanel()
     {
+        privacyPanel.alpha = 1;
+        privacyPanel.blocksRaycasts = true;
+        privacyPanel.interactable = true;
     }
 
     public void GoToSitePrivacyPolicy()

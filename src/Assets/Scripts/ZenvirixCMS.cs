@@ -190,6 +190,11 @@ public class ZenvirixCMS : MonoBehaviour
             itemToUnlock.UpdateUnlocks();
             itemToUnlock.DeactivateUnlockPanel();
         }
+        else if (amount != string.Empty && ChapterPreview.instance != null)
+        {
+            GlobalVariables.storyBook.SetChapterUnlockAtIndex(PlayerPrefs.GetInt("ChapterReward"));
+            ChapterPreview.instance.RemoveLock();
+        }
 
         statusText = "Reward finnished " + rewardText;
         Logger(statusText);

@@ -411,7 +411,7 @@ namespace Blog
 
         public GameObject GetActorForTextBox()
         {
-            GameObject gm = GetActor("Actor_Text");
+            GameObject gm = GetActor("Text");
             gm.GetComponent<CanvasGroup>().alpha = 1;
             gm.GetComponent<CanvasGroup>().blocksRaycasts = true;
             gm.GetComponent<CanvasGroup>().interactable = true;
@@ -511,6 +511,7 @@ namespace Blog
         {
             int i = GlobalEnum.GetEnumType(typeHair, typeof(GlobalEnum.HairType)) + 1;
             ActorControl anima2D = dicActors[actorName].GetComponent<ActorControl>();
+            anima2D.SetHair(GlobalVariables.storyBook.GetHairType(i.ToString()));
         }
 
         /*ANIMACIJE*/
@@ -663,8 +664,8 @@ namespace Blog
             if (animMode == "Move")
             {
                 KissAnimation();
-                actor = "none";
-                animMode = "none";
+                this.actor = "none";
+                this.animMode = "none";
             }
         }
 

@@ -227,7 +227,8 @@ namespace Blog{
         }
 
         public void AddRemoveClothes(string id, bool add) {
-            
+            if (add) clothes[int.Parse(id)].Equip(); else clothes[int.Parse(id)].Dequip();
+            foreach (GameObject go in coatRemoveObjects) go.SetActive(!add);
         }
 
         public void SetOutfitOption(int i) {

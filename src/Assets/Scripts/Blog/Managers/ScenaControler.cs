@@ -54,6 +54,11 @@ namespace Blog
             {
                 SetRemoveAds();
                 SoundManager.instance.SoundAction("MainTheme");
+                if (PlayerPrefs.GetInt("ShowPopUpUpdate") == 1)
+                {
+                    PlayerPrefs.DeleteKey("ShowPopUpUpdate");
+                    transform.Find("PopUp").GetComponent<PopUpManager>().ShowUpdate();
+                }
                 
             }
             else

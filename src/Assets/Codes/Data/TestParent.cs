@@ -1,0 +1,12 @@
+namespace Blog
+{
+    public class TestParent
+    {
+        public TestParent()
+        {
+        }
+        public TestParent(int x)
+        {
+        }
+    }
+}
