@@ -66,10 +66,38 @@ namespace UnityEngine
             active = loading = null; building = buildingAsset = 0; pendingLoad = null;
             frameCount = 0; time = 0f; Time.timeScale = 1f;
             Input.Clear();
+            ResetStatics();
             Application.SetDataPath(persistentDataPath);
             PlayerPrefs.Reload();
             Resources.Clear();
             SceneManager.ClearEvents();
+        }
+
+        /// <summary>A new start is a new process on the device: the game's static fields (singletons, progress in memory)
+        /// and the plug-ins' (push handlers, billing) begin again from their initial values.</summary>
+        static void ResetStatics()
+        {
+            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                bool game = asm.GetName().Name == "Blog";
+                if (!game && asm != typeof(Engine).Assembly) continue;
+                foreach (var type in asm.GetTypes())
+                {
+                    if (type.IsGenericTypeDefinition || type.IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false)) continue;
+                    if (!game && !(type.Namespace ?? "").StartsWith("Firebase") && type.Namespace != "UnityEngine.Purchasing") continue;
+                    var fields = type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                        .Where(f => !f.IsLiteral).ToList();
+                    if (fields.Count == 0 || fields.Any(f => f.IsInitOnly)) continue;
+                    foreach (var f in fields) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                    if (type.TypeInitializer == null) continue;
+                    var again = new System.Reflection.Emit.DynamicMethod("cctor", null, Type.EmptyTypes, type.Module, true);
+                    var il = again.GetILGenerator();
+                    il.Emit(System.Reflection.Emit.OpCodes.Call, type.TypeInitializer);
+                    il.Emit(System.Reflection.Emit.OpCodes.Ret);
+                    try { again.Invoke(null, null); }
+                    catch (Exception e) { Debug.LogException(e); }
+                }
+            }
         }
 
         internal static SceneRecord ActiveScene { get { return active; } }

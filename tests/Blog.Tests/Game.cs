@@ -15,8 +15,15 @@ namespace Blog.Tests
         /// <summary>Starts the game on the scene (scene 0 when null) with a new, empty save folder.</summary>
         public static void Start(string scene = null)
         {
-            DataDir = Path.Combine(Path.GetTempPath(), "blog-tests", Guid.NewGuid().ToString("N"));
+            NewSave();
             Restart(scene);
+        }
+
+        /// <summary>A new, empty save folder, open for PlayerPrefs before the game starts (a returning player's state).</summary>
+        public static void NewSave()
+        {
+            DataDir = Path.Combine(Path.GetTempPath(), "blog-tests", Guid.NewGuid().ToString("N"));
+            Engine.Reset(DataDir);
         }
 
         /// <summary>Starts the game again on the same save folder, as after closing the app.</summary>
