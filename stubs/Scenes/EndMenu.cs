@@ -1,5 +1,8 @@
 // Stand-in for the Unity scene "EndMenu": the objects, components, fields, listeners and animation events its scripts use.
+using Blog;
+using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Scenes
 {
@@ -7,6 +10,32 @@ namespace Scenes
     {
         public static void Build()
         {
+            Kit.Obj("Aplikacija").AddComponent<Aplikacija>();
+            var canvas = Kit.Obj("Canvas");
+            canvas.AddComponent<MenuManager>();
+            var scena = canvas.AddComponent<ScenaControler>();
+
+            // the next chapter's button (play, lock or trailer), as ScrolItemChapter fills it
+            var end = Kit.Obj(canvas, "MainMenu/ButtonEmptyEnd");
+            end.AddComponent<Image>();
+            end.AddComponent<Button>();
+            Kit.Image(end.transform, "Chapter_Img");
+            Kit.Tmp(end.transform, "Chapter/Text");
+            Kit.Tmp(end.transform, "Chapter/TextLock");
+            Kit.Button(end.transform, "Chapter/ButtonWatchVideo");
+            var slider = Kit.Obj(end, "Slider");
+            slider.AddComponent<Slider>();
+            Kit.Tmp(slider.transform, "TextTime");
+            Kit.Tmp(end.transform, "WatchTrailer/TextHolder/Text");
+            Kit.Add<ScrolItemChapter>(end, "isEndChapter", true, "lockedMaterial", new Material((Shader)null), "unlockedMaterial", new Material((Shader)null));
+            Kit.Add<ChapterPreview>(Kit.Obj(canvas, "ChapterPreview"), "freeInText", Kit.Tmp(canvas.transform, "ChapterPreview/FreeIn"));
+
+            // the cover: closing ends in GoToNextScene; Home
+            var cover = Kit.Obj(canvas, "Panel/TransitionCover");
+            cover.AddComponent<Animator>().AddClip("IsOpen", true, "Open", 0.5f).AddClip("IsOpen", false, "Close", 0.5f, "GoToNextScene");
+            cover.AddComponent<AnimationEventController>();
+            var home = Kit.Button(canvas.transform, "Panel/ButtonMainMenu", scena.GoToHome);
+            Kit.Add<EscapeButton>(canvas, "btnHome", home);
         }
     }
 }

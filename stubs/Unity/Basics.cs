@@ -233,7 +233,7 @@ namespace UnityEngine
             }
         }
         public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); }
-        public static bool quitRequested { get; private set; }
+        public static bool quitRequested { get; internal set; }
         public static void Quit() { quitRequested = true; Console.WriteLine("Application.Quit"); }
     }
 
@@ -391,6 +391,7 @@ namespace UnityEngine
 
     public class Material : Object
     {
+        Material() { }   // Instantiate's copy
         public Material(Shader shader) { this.shader = shader; }
         public Material(Material source) { shader = source.shader; color = source.color; name = source.name; }
         public Shader shader { get; set; }

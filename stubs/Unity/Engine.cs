@@ -68,6 +68,7 @@ namespace UnityEngine
             Input.Clear();
             ResetStatics();
             Application.SetDataPath(persistentDataPath);
+            Application.quitRequested = false;
             PlayerPrefs.Reload();
             Resources.Clear();
             SceneManager.ClearEvents();
@@ -148,6 +149,16 @@ namespace UnityEngine
             if (rec == null) { active = rec = new SceneRecord { name = "Untitled", buildIndex = -1 }; }
             go.scene = rec;
             rec.roots.Add(go);
+        }
+
+        /// <summary>DontDestroyOnLoad: the root moves out of its scene, so later loads keep it.</summary>
+        internal static void KeepOnLoad(GameObject go)
+        {
+            go.persistent = true;
+            if (go.isAsset || go.scene == dontDestroy) return;
+            RemoveRoot(go);
+            AddRoot(go);
+            foreach (var t in go.transform.SelfAndDescendants(true)) t.gameObject.scene = dontDestroy;
         }
 
         internal static void RemoveRoot(GameObject go)

@@ -33,9 +33,12 @@ namespace UnityEngine
         }
 
         /// <summary>The object at a full path from its root, active or not.</summary>
+        /// A trailing "[k]" picks the k-th (from 0) of objects that share the path, e.g. a list's "ButtonEmpty(Clone)[1]".
         public static GameObject At(string path)
         {
-            return Engine.AllObjects().FirstOrDefault(g => PathOf(g) == path);
+            int k = 0, i = path.LastIndexOf('[');
+            if (path.EndsWith("]") && i > 0 && int.TryParse(path.Substring(i + 1, path.Length - i - 2), out k)) path = path.Substring(0, i);
+            return Engine.AllObjects().Where(g => PathOf(g) == path).Skip(k).FirstOrDefault();
         }
 
         static bool Interactable(Selectable s) { return s.isActiveAndEnabled && s.IsInteractable(); }
@@ -53,6 +56,7 @@ namespace UnityEngine
                     if (c is TMP_Text tmp && tmp.enabled) text = tmp.text;
                     else if (c is Text t && t.enabled) text = t.text;
                     else if (c is TMP_InputField tf && tf.enabled) text = tf.text;
+                    else if (c is Slider sl && sl.enabled) text = sl.value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
                     if (!string.IsNullOrEmpty(text)) sb.Append("text   ").Append(PathOf(go)).Append(": ").Append(text.Replace("\n", "\\n")).Append('\n');
                     if (c is Button b && Interactable(b)) buttons.Add(PathOf(go));
                 }

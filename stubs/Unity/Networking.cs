@@ -32,6 +32,7 @@ namespace UnityEngine.Networking
             }
             try
             {
+                if (Application.internetReachability == NetworkReachability.NotReachable) throw new HttpRequestException("Cannot resolve destination host");
                 using (HttpResponseMessage response = client.GetAsync(target).GetAwaiter().GetResult())
                 {
                     headers = response.Headers.Concat(response.Content.Headers)

@@ -37,7 +37,7 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target)
         {
             var go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject.persistent = true;
+            if (go != null) Engine.KeepOnLoad(go.transform.root.gameObject);
         }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null); }

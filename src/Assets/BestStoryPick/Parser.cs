@@ -383,10 +383,6 @@ namespace Blog{
 				}
 				// Generates the initial likes/comments state for the first blogs
 				public static void GenerateState(){
-					for(int i = 0; i < 3; i++){
-						PlayerPrefs.SetInt("Blog_"+i,i);
-						Debug.Log("Postavljanje playerprefs "+PlayerPrefs.GetInt("Blog_"+i));
-					}
 					XDocument genState = new XDocument(
 						new XElement("Blogs",
 						             new XElement("blog",

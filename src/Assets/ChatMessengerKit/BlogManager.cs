@@ -28,15 +28,13 @@ namespace Blog
             }
             Parser.ReadXMLBlog();
 
-            // novi blog (SetTitle) koji jos nema stanje
+            // novi blog koji jos nema stanje; popup za onaj iz SetTitle
             int states = XElement.Load(statePath).Elements("blog").Count();
-            if (GlobalVariables.newBlogId >= states)
+            for (int i = states; i < blogs.Count; i++)
             {
-                for (int i = states; i <= GlobalVariables.newBlogId; i++)
-                {
-                    Parser.AddNewState(blogs[i]);
-                }
-                newPostPopUp.SetActive(true);
+                Parser.AddNewState(blogs[i]);
+                if (i == GlobalVariables.newBlogId)
+                    newPostPopUp.SetActive(true);
             }
 
             Parser.UpdateBlog();
@@ -48,6 +46,7 @@ namespace Blog
         public void AddBlog(BlogData blog, string id)
         {
             BlogListItem item = Instantiate(blogItem, blogItem.transform.parent);
+            item.name = "Blog_" + id;
             item.num = int.Parse(id);
             item.title.text = blog.title;
             item.content.text = blog.content;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 
@@ -8,6 +9,8 @@ namespace Blog
         public static ShopManager instance;
         public GameObject shopPanel;
         public TextMeshProUGUI coinsText;
+        // cene: remove ads, pa redom GetInAppPrices
+        public TextMeshProUGUI[] priceTexts = new TextMeshProUGUI[0];
 
         void Awake()
         {
@@ -34,6 +37,10 @@ namespace Blog
         public void DisplayShop()
         {
             shopPanel.SetActive(true);
+            List<string> prices = InAppPurchaser.Instance.GetInAppPrices();
+            prices.Insert(0, InAppPurchaser.Instance.GetRemoveAdsPrice());
+            for (int i = 0; i < priceTexts.Length; i++)
+                priceTexts[i].text = prices[i];
         }
 
         public void RefreshCoins()

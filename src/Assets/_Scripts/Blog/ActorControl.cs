@@ -126,6 +126,7 @@ namespace Blog
 
 			string[] spl = gameObject.name.Split('_');
 			myActorData = GlobalVariables.storyBook.dicActorsData[spl[0]];
+			if (SceneManager.GetActiveScene().name == "UnityChan") myActorData = Parser.ReadTestActor();
 
 		}
 

@@ -1,0 +1,122 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+namespace Blog.Tests
+{
+    // Jobs 1 and 25: the Loading scene, its three bars, the persistent objects, the no-internet and ad-consent panels.
+    public class StartTests
+    {
+        const string Panel = "InternetManager/Canvas/NoInternetPanel";
+
+        static void Offline(bool off) { Environment.SetEnvironmentVariable("BLOG_INTERNET", off ? "none" : null); }
+
+        [Fact]
+        public void Job1_TheBarsFillThenTheMainMenuLoadsWithThePersistentObjects()
+        {
+            Game.Start();
+            Assert.Equal("Loading", Host.Scene);
+            Assert.Contains("Canvas/LoadingInApp: 0.9", Host.Look());
+            Host.Wait(1);
+            string look = Host.Look();
+            Assert.Contains("Canvas/LoadingInApp: 1.00", look);
+            Assert.DoesNotContain("Canvas/LoadingStartAd: 0.00", look);
+            Host.Wait(4);
+            Assert.Equal("MainMenu", Host.Scene);
+            Assert.NotNull(GameObject.Find("ZenvirixCMS").GetComponent<Input>());
+            Assert.NotNull(SoundManager.instance);
+            Assert.NotNull(InAppPurchaser.Instance.GetRemoveAdsPrice());
+            Assert.NotNull(InternetManager.instance);
+            Assert.NotNull(GlobalVariables.storyBook);
+            Assert.DoesNotContain("NoInternetPanel", Host.Look());
+        }
+
+        [Fact]
+        public void Job1_WithoutInternetTheNoInternetPanelWaitsAndGoesOnWhenReachable()
+        {
+            try
+            {
+                Offline(true);
+                Game.Start();
+                string look = Host.Look();
+                Assert.Contains(Panel + "/NoInternet: No Internet connection!\\nPlease turn on your data or WiFi.", look);
+                Assert.Contains(Panel + "/Exit/Text: Exit the app", look);
+                Host.Wait(5);
+                Assert.Equal("Loading", Host.Scene);
+                Assert.Contains("Canvas/LoadingInApp: 0.00", Host.Look());
+                Offline(false);
+                Host.Wait(2);
+                Assert.DoesNotContain("NoInternetPanel", Host.Look());
+                Host.Wait(5);
+                Assert.Equal("MainMenu", Host.Scene);
+            }
+            finally { Offline(false); }
+        }
+
+        [Fact]
+        public void Job25_ThePanelsTextsAnUnpaidRemoveAdsAndExitQuits()
+        {
+            try
+            {
+                Offline(true);
+                Game.Start();
+                string look = Host.Look();
+                Assert.Contains("Canvas/AdConsentPanel/Question: Do you want to turn on Ad Personalization?", look);
+                Assert.Contains("Canvas/AdConsentPanel/Yes/Text: Yes, continue playing", look);
+                Assert.Contains("Canvas/AdConsentPanel/RemoveAds/Text: Remove Ads", look);
+                Assert.Contains("Canvas/AdConsentPanel/No/Text: No, exit the app", look);
+                Assert.Contains(Panel + "/NoInternet: No Internet connection!", look);
+
+                Assert.Equal("clicked Canvas/AdConsentPanel/RemoveAds", Host.Click("Canvas/AdConsentPanel/RemoveAds"));
+                Assert.Equal(0, PlayerPrefs.GetInt("RemoveAds", 0));
+                Assert.Equal(0, PlayerPrefs.GetInt("Coins", 0));
+
+                Assert.Equal("clicked Canvas/AdConsentPanel/Yes", Host.Click("Canvas/AdConsentPanel/Yes"));
+                Assert.DoesNotContain("AdConsentPanel", Host.Look());
+                Assert.False(Application.quitRequested);
+                Host.Click(Panel + "/Exit");
+                Assert.True(Application.quitRequested);
+            }
+            finally { Offline(false); }
+        }
+
+        [Fact]
+        public void InternetLostDuringTheStoreStartShowsThePanelAgainThenTheAdRuns()
+        {
+            try
+            {
+                Game.Start();
+                Offline(true);
+                Host.Wait(1);
+                Assert.Contains(Panel + "/NoInternet", Host.Look());
+                Assert.Contains("Canvas/LoadingStartAd: 0.00", Host.Look());
+                Offline(false);
+                Host.Wait(6);
+                Assert.Equal("MainMenu", Host.Scene);
+            }
+            finally { Offline(false); }
+        }
+
+        [Fact]
+        public void AReturningPlayerSeesTheLogoAndTheirLanguagesTexts()
+        {
+            Game.Start();
+            Assert.False(Host.At("Canvas/Logo").activeSelf);
+
+            Game.NewSave();
+            PlayerPrefs.SetString("choosenLanguage", "_ar");
+            PlayerPrefs.Save();
+            try
+            {
+                Offline(true);
+                Game.Restart();
+                Assert.True(Host.At("Canvas/Logo").activeSelf);
+                Assert.Equal("_ar", LanguageManager.chosenLanguage);
+                string look = Host.Look();
+                Assert.Contains(Panel + "/NoInternet: " + LanguageManager.noInternet.Replace("\n", "\\n"), look);
+                Assert.DoesNotContain("No Internet connection!", look);
+            }
+            finally { Offline(false); }
+        }
+    }
+}
