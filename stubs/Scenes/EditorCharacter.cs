@@ -47,18 +47,19 @@ namespace Scenes
             var izmene = Kit.Obj(canvas, "HolderZaIzmene").transform;
             var hairStyle = Kit.Obj(izmene, "HairStyle", false);
             hairStyle.AddComponent<EditorScroll>();
-            var hairTypes = Content(hairStyle.transform, "ScrollHairType", true);
+            var hairTypes = Content(hairStyle.transform, "ScrollHairType", true, false);
             Item(hairTypes, "HairItem", TYPE.HairType, editor, 0);
-            var hairColors = Content(hairStyle.transform, "ScrollHairColor", true);
+            var hairColors = Content(hairStyle.transform, "ScrollHairColor", true, false);
             Item(hairColors, "ColorItem", TYPE.HairColor, editor, 0);
-            var hairColors2 = Content(hairStyle.transform, "ScrollHairColor2", false);
+            var hairColors2 = Content(hairStyle.transform, "ScrollHairColor2", false, false);
             Item(hairColors2, "ColorItem2", TYPE.HairColor2, editor, 0);
             var scroll2 = hairColors2.transform.parent.parent.gameObject;
             Button classic = null, ombre = null;
             classic = StyleButton(hairStyle.transform, "Classic", () => { editor.ChangeOmbreStatus(false); scroll2.SetActive(false); Mark(classic, ombre); });
             ombre = StyleButton(hairStyle.transform, "Ombre", () => { editor.ChangeOmbreStatus(true); scroll2.SetActive(true); Mark(ombre, classic); });
             Kit.Add<HairStyleControl>(hairStyle, "editor", editor, "classic", classic, "ombre", ombre);
-            Kit.Add<EditorLanguageController>(hairStyle, "classic", classic.GetComponentInChildren<TextMeshProUGUI>(), "ombre", ombre.GetComponentInChildren<TextMeshProUGUI>());
+            Kit.Add<EditorLanguageController>(hairStyle, "classic", classic.transform.Find("Text").GetComponent<TextMeshProUGUI>(),
+                "ombre", ombre.transform.Find("Text").GetComponent<TextMeshProUGUI>());
 
             var skin = Content(izmene, "ScrollSkin", false);
             Item(skin, "SkinItem", TYPE.SkinColor, editor, 0);

@@ -27,6 +27,7 @@ namespace Scenes
             slider.AddComponent<Slider>();
             Kit.Tmp(slider.transform, "TextTime");
             Kit.Tmp(end.transform, "WatchTrailer/TextHolder/Text");
+            end.transform.Find("WatchTrailer").gameObject.SetActive(false);
             Kit.Add<ScrolItemChapter>(end, "isEndChapter", true, "lockedMaterial", new Material((Shader)null), "unlockedMaterial", new Material((Shader)null));
             Kit.Add<ChapterPreview>(Kit.Obj(canvas, "ChapterPreview"), "freeInText", Kit.Tmp(canvas.transform, "ChapterPreview/FreeIn"));
 

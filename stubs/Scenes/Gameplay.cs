@@ -72,21 +72,27 @@ namespace Scenes
             ball.AddComponent<Animator>().AddClip("Fly", true, "Fly", 1f).AddClip("Catch", true, "Catch", 1f);
             foreach (var item in new[] { "PaperFlaying", "FoundPhoto", "FoundItem", "FoundItem2", "Unconscious", "MomentShare" })
                 Kit.Image(talk.transform, item).gameObject.AddComponent<Animator>();
-            foreach (var pair in new[] { "Me_Steven", "Flower_Steven" })
-            {
-                Kit.Image(talk.transform, pair);
-                Kit.Obj(talk, pair).AddComponent<Animator>();
-            }
+            Kit.Image(talk.transform, "Flower_Steven").gameObject.AddComponent<Animator>();
+            // the kiss (mode 1) and the slap (mode 2) hide the actors while they play, then show them again
+            var kiss = Kit.Image(talk.transform, "Me_Steven").gameObject;
+            var kissAnim = kiss.AddComponent<Animator>();
+            foreach (var (mode, state) in new[] { (1, "Kiss"), (2, "Slap") })
+                kissAnim.AddClip("mode", mode, state, 0.1f, "SetActiveCurrentActor", 0).AddClip("mode", mode, null, 1.5f, "SetActiveCurrentActor", 1);
+            kiss.AddComponent<AnimationEventController>();
             var particle = Kit.Obj(talk, "Particle/Particle System").AddComponent<ParticleSystem>();
             particle.emission.enabled = false;
 
             // the mini game: Fire, the particles run out, MiniGameFinished taps Next
             var miniGame = Kit.Obj(talk, "MiniGame");
             miniGame.AddComponent<Animator>();
-            Kit.Image(miniGame.transform, "Boar").gameObject.AddComponent<Animator>();
-            Kit.Image(miniGame.transform, "Bear").gameObject.AddComponent<Animator>();
-            Kit.Obj(miniGame, "Particle System").AddComponent<ParticleSystem>().loop = false;
-            Kit.Obj(miniGame, "Particle System/Particle System").AddComponent<ParticleSystem>().loop = false;
+            Kit.Image(miniGame.transform, "Boar").gameObject.AddComponent<Animator>().AddClip("isKilled", true, "Killed", 1f);
+            Kit.Image(miniGame.transform, "Bear").gameObject.AddComponent<Animator>().AddClip("isKilled", true, "Killed", 1f);
+            foreach (var path in new[] { "Particle System", "Particle System/Particle System" })
+            {
+                var fire = Kit.Obj(miniGame, path).AddComponent<ParticleSystem>();
+                fire.loop = false;
+                fire.duration = 1.5f;
+            }
             var mini = miniGame.AddComponent<MiniGameInScene>();
             Kit.Button(miniGame.transform, "ButtonFire", mini.Fire);
 
@@ -142,6 +148,15 @@ namespace Scenes
                 "momentFrame", momentFrame);
         }
 
+        /// <summary>The choice panel's closing clip takes its answers off the screen (a clip that animates their active state).</summary>
+        public class ChoiceClip : MonoBehaviour
+        {
+            void AnswersOut()
+            {
+                foreach (Transform answer in transform) if (answer.GetComponent<Button>() != null) answer.gameObject.SetActive(false);
+            }
+        }
+
         static GameObject CanvasActor(GameObject parent, string name)
         {
             var go = Kit.Obj(parent, name);
@@ -164,8 +179,9 @@ namespace Scenes
             Kit.Obj(panel, "TextHolder/PositionTexBox");
             var anim = panel.AddComponent<Animator>();
             anim.AddClip("IsOpen", true, "Open", 0.3f, "ChoiserAnima", 1).AddClip("IsOpen", false, "Close", 0.1f, "ChoiserAnima", 2)
-                .AddClip("IsOpen", false, null, 0.5f, "ChoiceserFinish");
+                .AddClip("IsOpen", false, null, 0.5f, "ChoiceserFinish").AddClip("IsOpen", false, null, 0.5f, "AnswersOut");
             panel.AddComponent<AnimationEventController>();
+            panel.AddComponent<ChoiceClip>();
             answers = new List<GameObject>();
             for (int i = 0; i < 4; i++)
             {

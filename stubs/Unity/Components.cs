@@ -32,8 +32,9 @@ namespace UnityEngine
 
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
-        readonly List<Clip> clips = new List<Clip>();
-        readonly List<string> layers = new List<string> { "Base Layer" };
+        // not readonly, so that Instantiate copies them: a clone keeps its clips and layers (Unity shares the controller)
+        List<Clip> clips = new List<Clip>();
+        List<string> layers = new List<string> { "Base Layer" };
         AnimatorStateInfo current;
 
         public float speed { get; set; } = 1f;
@@ -47,7 +48,7 @@ namespace UnityEngine
         }
         public Animator AddLayer(string name) { layers.Add(name); return this; }
 
-        void OnEnable() { Fire(null, null); }
+        internal void OnEnable() { Fire(null, null); }   // Engine.Activate: the entry state when the object becomes active
 
         void Fire(string parameter, object value)
         {

@@ -235,8 +235,11 @@ namespace UnityEngine
         {
             if (Suppressed(go) || !go.activeInHierarchy) return;
             foreach (var t in go.transform.SelfAndDescendants(false).ToList())
+            {
                 foreach (var mb in t.gameObject.components.OfType<MonoBehaviour>().ToList())
                     if (!mb.destroyed && t.gameObject.activeInHierarchy) Wake(mb);
+                foreach (var an in t.gameObject.components.OfType<Animator>().ToList()) if (an.enabled) an.OnEnable();
+            }
         }
 
         internal static void ActivationChanged(GameObject go, bool now)

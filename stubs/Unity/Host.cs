@@ -43,25 +43,42 @@ namespace UnityEngine
 
         static bool Interactable(Selectable s) { return s.isActiveAndEnabled && s.IsInteractable(); }
 
-        /// <summary>The active scene, each active text with its path and value, each button that a tap reaches.</summary>
+        /// <summary>False under a CanvasGroup that is faded out (alpha 0): nothing of it can be seen.</summary>
+        static bool Visible(GameObject go)
+        {
+            for (var t = go.transform; t != null; t = t.parent)
+            {
+                var group = t.GetComponent<CanvasGroup>();
+                if (group != null && group.enabled && group.alpha <= 0f) return false;
+            }
+            return true;
+        }
+
+        /// <summary>The active scene, each visible text (and input field) with its path and value, each button that a tap
+        /// reaches; a path that several objects share gets [k], the k-th of them, as click takes it.</summary>
         public static string Look()
         {
             var sb = new StringBuilder("scene " + Scene + "\n");
             var buttons = new List<string>();
-            foreach (var go in Engine.AllObjects().Where(g => g.activeInHierarchy))
+            foreach (var go in Engine.AllObjects().Where(g => g.activeInHierarchy && Visible(g)))
             {
                 foreach (var c in go.components)
                 {
                     string text = null;
                     if (c is TMP_Text tmp && tmp.enabled) text = tmp.text;
                     else if (c is Text t && t.enabled) text = t.text;
-                    else if (c is TMP_InputField tf && tf.enabled) text = tf.text;
+                    else if (c is TMP_InputField tf && tf.enabled) text = tf.text + " ";
                     else if (c is Slider sl && sl.enabled) text = sl.value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
                     if (!string.IsNullOrEmpty(text)) sb.Append("text   ").Append(PathOf(go)).Append(": ").Append(text.Replace("\n", "\\n")).Append('\n');
                     if (c is Button b && Interactable(b)) buttons.Add(PathOf(go));
                 }
             }
-            foreach (var b in buttons) sb.Append("button ").Append(b).Append('\n');
+            var seen = new Dictionary<string, int>();
+            foreach (var b in buttons)
+            {
+                seen[b] = seen.TryGetValue(b, out var k) ? k + 1 : 0;
+                sb.Append("button ").Append(b).Append(seen[b] > 0 ? "[" + seen[b] + "]" : "").Append('\n');
+            }
             return sb.ToString();
         }
 

@@ -1,7 +1,9 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): a billing service that initialises with the configured products and
 // no receipts, and answers every purchase as not paid (OnPurchaseFailed). Only a test's own call may make it answer
-// paid: StandardPurchasingModule.PayNext = true makes the next purchase go through ProcessPurchase.
+// paid: StandardPurchasingModule.PayNext = true makes the next purchase go through ProcessPurchase. As a real store
+// does, a paid non-consumable keeps its receipt (a file in the save folder) and is reported with it at the next start.
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 
 namespace UnityEngine.Purchasing
@@ -30,6 +32,7 @@ namespace UnityEngine.Purchasing
     public class ProductDefinition
     {
         public string id { get; internal set; }
+        public ProductType type { get; internal set; }
     }
 
     public class ProductMetadata
@@ -76,7 +79,7 @@ namespace UnityEngine.Purchasing
             decimal price = 0.99m + id.Sum(c => (int)c) % 10;
             products.Add(new Product
             {
-                definition = new ProductDefinition { id = id },
+                definition = new ProductDefinition { id = id, type = type },
                 metadata = new ProductMetadata { localizedPriceString = "$" + price.ToString(System.Globalization.CultureInfo.InvariantCulture) },
                 availableToPurchase = true
             });
@@ -90,6 +93,8 @@ namespace UnityEngine.Purchasing
         {
             var store = new Store { listener = listener };
             store.products.all.AddRange(builder.products);
+            var receipts = File.Exists(Store.ReceiptsPath) ? File.ReadAllLines(Store.ReceiptsPath) : new string[0];
+            foreach (var p in store.products.all) p.hasReceipt = receipts.Contains(p.definition.id);
             Engine.Post(() => listener.OnInitialized(store, store));
         }
 
@@ -97,12 +102,15 @@ namespace UnityEngine.Purchasing
         {
             internal IStoreListener listener;
             public ProductCollection products { get; } = new ProductCollection();
+            internal static string ReceiptsPath { get { return Path.Combine(Application.persistentDataPath, "Receipts.txt"); } }
 
             public void InitiatePurchase(Product product)
             {
                 bool paid = StandardPurchasingModule.PayNext;
                 StandardPurchasingModule.PayNext = false;
                 Debug.Log("Purchasing: " + product.definition.id + (paid ? " paid" : " not paid"));
+                if (paid && product.definition.type == ProductType.NonConsumable)
+                    File.AppendAllLines(ReceiptsPath, new[] { product.definition.id });
                 if (paid)
                     Engine.Post(() => listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product }));
                 else

@@ -26,6 +26,17 @@ namespace Blog.Tests
             Engine.Reset(DataDir);
         }
 
+        /// <summary>A fresh game, taken by a first-run player through the story-language and name panels to the chapter list.</summary>
+        public static void ToMainMenu(string language = "_usa", string name = "Ana")
+        {
+            Start();
+            for (int i = 0; i < 30 && Host.Scene != "MainMenu"; i++) Host.Wait(1);
+            Host.Click("Canvas/StartLanguage/Holder/" + language);
+            Host.Type("Canvas/InsertName/InputField", name);
+            Host.Click("Canvas/InsertName/ButtonOK");
+            Host.Click("Canvas/MainMenu/PlayBtn");
+        }
+
         /// <summary>Starts the game again on the same save folder, as after closing the app.</summary>
         public static void Restart(string scene = null)
         {

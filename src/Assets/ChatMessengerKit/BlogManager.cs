@@ -46,7 +46,6 @@ namespace Blog
         public void AddBlog(BlogData blog, string id)
         {
             BlogListItem item = Instantiate(blogItem, blogItem.transform.parent);
-            item.name = "Blog_" + id;
             item.num = int.Parse(id);
             item.title.text = blog.title;
             item.content.text = blog.content;
