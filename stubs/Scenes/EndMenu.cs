@@ -1,6 +1,5 @@
 // Stand-in for the Unity scene "EndMenu": the objects, components, fields, listeners and animation events its scripts use.
 using Blog;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 // Stand-in for the Unity scene "Gameplay": the objects, components, fields, listeners and animation events its scripts use.
 using System.Collections.Generic;
 using Blog;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -39,7 +38,7 @@ namespace Scenes
             actorText.AddComponent<Animator>();
             Kit.Tmp(actorText.transform, "Name/Text");
             Kit.Image(actorText.transform, "HolderTexBox/Image", false);
-            Kit.Image(actorText.transform, "HolderTexBox/Cloud", false).gameObject.AddComponent<Animator>();
+            Kit.Image(actorText.transform, "HolderTexBox/Cloud", false);
             Kit.Image(actorText.transform, "HolderTexBox/ImageNarator", false);
             Kit.Obj(actorText, "HolderTexBox/PositionTexBox");
             Kit.Image(actorText.transform, "HolderTexBox/Arrow", false);
@@ -55,7 +54,6 @@ namespace Scenes
             var chat = CanvasActor(talk, "Actor_Chat_Sms");
             Kit.Image(chat.transform, "emotion");
             var phone = Kit.Obj(chat, "Phone");
-            phone.AddComponent<Animator>();
             var messages = Kit.Obj(phone, "Messages");
             var bubbleMe = Engine.BuildAsset(() => Bubble("MessageMe"));
             var bubbleOther = Engine.BuildAsset(() => Bubble("MessageOther"));
@@ -70,9 +68,8 @@ namespace Scenes
             var ball = Kit.Obj(talk, "BasketballMoving/Ball");
             ball.AddComponent<Image>();
             ball.AddComponent<Animator>().AddClip("Fly", true, "Fly", 1f).AddClip("Catch", true, "Catch", 1f);
-            foreach (var item in new[] { "PaperFlaying", "FoundPhoto", "FoundItem", "FoundItem2", "Unconscious", "MomentShare" })
-                Kit.Image(talk.transform, item).gameObject.AddComponent<Animator>();
-            Kit.Image(talk.transform, "Flower_Steven").gameObject.AddComponent<Animator>();
+            foreach (var item in new[] { "PaperFlaying", "FoundPhoto", "FoundItem", "FoundItem2", "Unconscious", "MomentShare", "Flower_Steven" })
+                Kit.Image(talk.transform, item);
             // the kiss (mode 1) and the slap (mode 2) hide the actors while they play, then show them again
             var kiss = Kit.Image(talk.transform, "Me_Steven").gameObject;
             var kissAnim = kiss.AddComponent<Animator>();
@@ -131,7 +128,7 @@ namespace Scenes
             var coverAnim = cover.AddComponent<Animator>();
             coverAnim.AddClip("IsOpen", true, "Open", 0.5f).AddClip("IsOpen", false, "Close", 0.5f, "GoToNextScene");
             cover.AddComponent<AnimationEventController>();
-            var menu = canvas.AddComponent<MenuManager>();
+            canvas.AddComponent<MenuManager>();
             var scena = canvas.AddComponent<ScenaControler>();
             var home = Kit.Button(panel.transform, "ButtonMainMenu", scena.GoToHome);
             Kit.Button(panel.transform, "ButtonBlog", scena.GoToBlog);

@@ -1,8 +1,6 @@
 using System.Linq;
 using Blog;
-using TMPro;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Blog.Tests
@@ -22,8 +20,7 @@ namespace Blog.Tests
         /// <summary>In the chapter list: a tap on the chapter's button, then Play in its preview.</summary>
         static void Play(string chapter)
         {
-            Object.FindObjectsOfType<ScrolItemChapter>().First(c => c.data.name == chapter).GetComponent<Button>().onClick.Invoke();
-            Host.Wait(1);
+            Host.Click("Canvas/Chapters/Holder_Chapters/ChapterScroll/Scroll/ButtonEmpty(Clone)[" + (int.Parse(chapter) - 1) + "]");
             Host.Click("Canvas/Chapters/ChapterPreview/Play");
             Host.Wait(3);
         }
@@ -34,7 +31,7 @@ namespace Blog.Tests
             Resume(chapter, new[] { savedChapter, savedScene, 0, 0 }, finished);
         }
 
-        /// <summary>The saved place: chapter, scene, story item and line indexes.</summary>
+        /// <summary>place: the saved chapter, scene, story item and line.</summary>
         static void Resume(string chapter, int[] place, params string[] finished)
         {
             Game.NewSave();
@@ -76,6 +73,13 @@ namespace Blog.Tests
             for (int i = 0; i < 15; i++) if (Next().Contains(text)) return Seen();
             Assert.Contains(text, Seen());
             return null;
+        }
+
+        /// <summary>The music on the sources that the mixer snapshots switch between.</summary>
+        static string Music()
+        {
+            var sound = Object.FindObjectOfType<SoundManager>();
+            return string.Join(" ", new[] { sound.oneSnapshotAudio, sound.twoSnapshotAudio }.Where(a => a.enabled).Select(a => a.clip.name));
         }
 
         static bool Playing(string effect) { return GameObject.Find("SoundManager/" + effect).GetComponent<AudioSource>().isPlaying; }
@@ -196,12 +200,19 @@ namespace Blog.Tests
             Host.Wait(3);
             Assert.Null(GameObject.Find(Talk + "ChapterName"));
             Assert.True(GameObject.Find(Talk + "Particle").GetComponentInChildren<ParticleSystem>().isEmitting);
+            const string me = "Actors/Me/Me/SpriteMeshes/";
+            NextUntil("I picked my party dress");
+            Assert.NotNull(GameObject.Find(me + "Kosa/Back/HairBack_Ponytail"));
+            Assert.Null(GameObject.Find(me + "Kosa/Back/HairBack_Default"));
             NextUntil("And my warm jacket");
+            Assert.NotNull(GameObject.Find(me + "Odeca/Outfits/Jacket"));
+            Assert.Null(GameObject.Find(me + "Body/SPRITE_Me_Sleeves"));
             Assert.Equal("2", PlayerPrefs.GetString("myclothes"));
             Assert.Equal(1, PlayerPrefs.GetInt("hasAddedClothes"));
             Assert.Equal("6", PlayerPrefs.GetString("addedClothes"));
             NextUntil("Wow, Mia!");
             Assert.Equal(100f, GameObject.Find("Actors/Steven/Steven").transform.localPosition.x);
+            Assert.True(GameObject.Find("Actor Camera").transform.position.y > 0.5f);
             NextUntil("Come, the music is starting.");
             Assert.Equal(0f, GameObject.Find("Actors/Steven/Steven").transform.localPosition.x);
             Assert.False(GameObject.Find(Talk + "Particle").GetComponentInChildren<ParticleSystem>().isEmitting);
@@ -278,12 +289,10 @@ namespace Blog.Tests
             Resume("1", 0, 0);
             Next();
             Assert.True(Playing("DoorBell"));
-            var sound = Object.FindObjectOfType<SoundManager>();
-            Assert.Contains(new[] { sound.oneSnapshotAudio, sound.twoSnapshotAudio }, a => a.enabled && a.clip.name == "MainTheme");
-
+            Resume("3", 2, 0, "1", "2");
+            Assert.Contains("TenseMood", Music());
             Resume("1", 0, 1);
-            sound = Object.FindObjectOfType<SoundManager>();
-            Assert.Contains(new[] { sound.oneSnapshotAudio, sound.twoSnapshotAudio }, a => a.enabled && a.clip.name == "HappyMemories");
+            Assert.Contains("HappyMemories", Music());
 
             Game.NewSave();
             PlayerPrefs.SetInt("SoundOn", 0);
@@ -306,7 +315,7 @@ namespace Blog.Tests
 
             Resume("2", 1, 1, "1");
             Next();
-            Host.Click("Canvas/Panel/ButtonMainMenu");
+            Host.Back();
             Assert.Equal("MainMenu", Host.Scene);
             Assert.Equal(1, PlayerPrefs.GetInt("currentScene"));
             Assert.Equal(1, PlayerPrefs.GetInt("currentLine"));
