@@ -15,8 +15,8 @@ while ((line = Console.ReadLine()) != null)
     switch (parts[0])
     {
         case "look": Console.Write(Host.Look()); break;
-        case "click" when parts.Length > 1: Console.WriteLine(Host.Click(line.Trim().Substring(6))); break;
-        case "type" when parts.Length > 1: Console.WriteLine(Host.Type(parts[1], parts.Length > 2 ? parts[2] : "")); break;
+        case "click" when parts.Length > 1: Report(Host.Click(line.Trim().Substring(6))); break;
+        case "type" when parts.Length > 1: Report(Host.Type(parts[1], parts.Length > 2 ? parts[2] : "")); break;
         case "wait" when parts.Length > 1: Host.Wait(float.Parse(parts[1], CultureInfo.InvariantCulture)); Console.WriteLine("scene " + Host.Scene); break;
         case "back": Host.Back(); Console.WriteLine("scene " + Host.Scene); break;
         case "push" when parts.Length > 2: Host.Push(parts[1], parts[2]); Console.WriteLine("pushed " + parts[1] + " " + parts[2]); break;
@@ -24,4 +24,11 @@ while ((line = Console.ReadLine()) != null)
         default: Console.WriteLine("commands: look, click PATH, type PATH TEXT, wait SECONDS, back, push KEY VALUE, quit"); break;
     }
     if (Application.quitRequested) return;
+}
+
+// A refused tap or typing still lets the game run its second, as every command does.
+static void Report(string result)
+{
+    Console.WriteLine(result);
+    if (!result.StartsWith("clicked") && !result.StartsWith("typed")) Host.Wait(Host.CommandTime);
 }
