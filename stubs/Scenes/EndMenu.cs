@@ -35,6 +35,8 @@ namespace Scenes
             cover.AddComponent<Animator>().AddClip("IsOpen", true, "Open", 0.5f).AddClip("IsOpen", false, "Close", 0.5f, "GoToNextScene");
             cover.AddComponent<AnimationEventController>();
             var home = Kit.Button(canvas.transform, "Panel/ButtonMainMenu", scena.GoToHome);
+            Kit.Button(canvas.transform, "Panel/ButtonEditor", scena.GoToEditorCharacter);
+            Kit.Button(canvas.transform, "Panel/ButtonRating", scena.GoToRating);
             Kit.Add<EscapeButton>(canvas, "btnHome", home);
         }
     }

@@ -187,8 +187,9 @@ namespace Blog.Tests
         public void TheRatingSceneShowsTheAvatarAndHomeReturns()
         {
             ToEditor();
-            GlobalVariables.isNextScene = 5;
-            SceneManager.LoadScene("RatingScene");
+            SceneManager.LoadScene("EndMenu");
+            Host.Wait(1);
+            Click("Canvas/Panel/ButtonRating");
             Host.Wait(1);
             Assert.Equal("RatingScene", Host.Scene);
             Assert.True(Host.At("Actors/Me/Me").activeInHierarchy);
