@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's value types and services: Vector2/3, Quaternion, Color, Rect, Mathf, Random, Debug (to
+// Stand-in for UnityEngine's value types and services: Vector2/3, Quaternion, Color, Rect, Mathf, Debug (to
 // standard error), Time (simulated), Application, Screen, Input (the host's back key), PlayerPrefs (a file under
 // persistentDataPath), Resources (files beside the binaries), assets (TextAsset, Sprite, Texture2D, Material) and the
 // yield instructions. Plain values: nothing is drawn.
@@ -17,13 +17,8 @@ namespace UnityEngine
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
         public static Vector2 zero { get { return new Vector2(0, 0); } }
-        public static Vector2 one { get { return new Vector2(1, 1); } }
-        public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-        public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-        public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-        public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
         public override string ToString() { return "(" + x.ToString("F1", CultureInfo.InvariantCulture) + ", " + y.ToString("F1", CultureInfo.InvariantCulture) + ")"; }
     }
 
@@ -35,28 +30,16 @@ namespace UnityEngine
         public Vector3(float x, float y) { this.x = x; this.y = y; z = 0; }
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
-        public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-        public static Vector3 right { get { return new Vector3(1, 0, 0); } }
-        public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-        public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static Vector3 operator *(float d, Vector3 a) { return a * d; }
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
         public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).magnitude < 1e-5f; }
         public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
         public override bool Equals(object o) { return o is Vector3 v && v == this; }
         public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2; }
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-        public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDelta)
-        {
-            var d = target - current;
-            float m = d.magnitude;
-            return m <= maxDelta || m == 0f ? target : current + d / m * maxDelta;
-        }
-        public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
         public override string ToString() { return "(" + x.ToString("F1", CultureInfo.InvariantCulture) + ", " + y.ToString("F1", CultureInfo.InvariantCulture) + ", " + z.ToString("F1", CultureInfo.InvariantCulture) + ")"; }
     }
 
@@ -69,9 +52,7 @@ namespace UnityEngine
         public static Quaternion identity { get { return new Quaternion { w = 1 }; } }
         public Vector3 eulerAngles { get { return euler; } set { euler = value; } }
         public static Quaternion Euler(Vector3 e) { return new Quaternion { w = 1, euler = e }; }
-        public static Quaternion Euler(float x, float y, float z) { return Euler(new Vector3(x, y, z)); }
         public static Quaternion operator *(Quaternion a, Quaternion b) { return Euler(a.euler + b.euler); }
-        public static Quaternion Lerp(Quaternion a, Quaternion b, float t) { return Euler(Vector3.Lerp(a.euler, b.euler, t)); }
     }
 
     [Serializable]
@@ -84,16 +65,10 @@ namespace UnityEngine
         public static Color red { get { return new Color(1, 0, 0); } }
         public static Color green { get { return new Color(0, 1, 0); } }
         public static Color yellow { get { return new Color(1, 0.92f, 0.016f); } }
-        public static Color clear { get { return new Color(0, 0, 0, 0); } }
         public static bool operator ==(Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
         public static bool operator !=(Color x, Color y) { return !(x == y); }
         public override bool Equals(object o) { return o is Color c && c == this; }
         public override int GetHashCode() { return r.GetHashCode() ^ g.GetHashCode() ^ b.GetHashCode() ^ a.GetHashCode(); }
-        public static Color Lerp(Color x, Color y, float t)
-        {
-            t = Mathf.Clamp01(t);
-            return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
-        }
         public override string ToString() { return "RGBA(" + r.ToString("F3", CultureInfo.InvariantCulture) + ", " + g.ToString("F3", CultureInfo.InvariantCulture) + ", " + b.ToString("F3", CultureInfo.InvariantCulture) + ", " + a.ToString("F3", CultureInfo.InvariantCulture) + ")"; }
     }
 
@@ -147,62 +122,27 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Abs(float f) { return Math.Abs(f); }
-        public static int Abs(int i) { return Math.Abs(i); }
         public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
-        public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
         public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
-        public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-        public static float Min(float a, float b) { return Math.Min(a, b); }
-        public static float Max(float a, float b) { return Math.Max(a, b); }
-        public static int Min(int a, int b) { return Math.Min(a, b); }
-        public static int Max(int a, int b) { return Math.Max(a, b); }
-        public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
-        public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-        public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
-        public static float Round(float f) { return (float)Math.Round(f); }
-        public static float Sin(float f) { return (float)Math.Sin(f); }
-        public static float PingPong(float t, float length) { t %= 2 * length; return length - Math.Abs(t - length); }
-        public const float PI = (float)Math.PI;
-    }
-
-    public static class Random
-    {
-        static System.Random rng = new System.Random();
-        public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
-        public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-        public static float value { get { return (float)rng.NextDouble(); } }
-        public static void InitState(int seed) { rng = new System.Random(seed); }
     }
 
     public static class Debug
     {
         public static bool isDebugBuild { get { return true; } }
         public static void Log(object message) { Console.Error.WriteLine(message); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
-        public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception exception) { Console.Error.WriteLine("Exception: " + exception); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
     }
 
     public static class Time
     {
         public static float time { get { return Engine.time; } }
         public static float deltaTime { get { return Engine.FrameStep * timeScale; } }
-        public static float unscaledDeltaTime { get { return Engine.FrameStep; } }
-        public static float unscaledTime { get { return Engine.frameCount * Engine.FrameStep; } }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return Engine.time; } }
-        public static int frameCount { get { return Engine.frameCount; } }
         public static float timeScale { get; set; } = 1f;
     }
 
-    public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor, LinuxPlayer }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum SystemLanguage { English, Arabic, Japanese, Unknown }
 
     public static class Application
     {
@@ -216,13 +156,6 @@ namespace UnityEngine
         public static string persistentDataPath { get { if (dataDir == null) SetDataPath(null); return dataDir; } }
         public static string dataPath { get { return AppContext.BaseDirectory; } }
         public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return true; } }
-        public static string version { get { return "1.0"; } }
-        public static string identifier { get { return "com.blog.story"; } }
-        public static int targetFrameRate { get; set; }
-        public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
         /// <summary>A setting: BLOG_INTERNET=none makes the device unreachable.</summary>
         public static NetworkReachability internetReachability
         {
@@ -281,10 +214,8 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Set(key, "i:" + value.ToString(CultureInfo.InvariantCulture)); }
-        public static void SetFloat(string key, float value) { Set(key, "f:" + value.ToString("R", CultureInfo.InvariantCulture)); }
         public static void SetString(string key, string value) { Set(key, "s:" + value); }
         public static int GetInt(string key, int defaultValue = 0) { var v = Get(key, 'i'); return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture); }
-        public static float GetFloat(string key, float defaultValue = 0f) { var v = Get(key, 'f'); return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture); }
         public static string GetString(string key, string defaultValue = "") { return Get(key, 's') ?? defaultValue; }
         public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static void DeleteKey(string key) { values.Remove(key); Write(); }
@@ -297,7 +228,6 @@ namespace UnityEngine
         public TextAsset() { }
         public TextAsset(string text) { this.text = text; }
         public string text { get; internal set; } = "";
-        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
         public override string ToString() { return text; }
     }
 
@@ -305,10 +235,8 @@ namespace UnityEngine
     {
         public int width { get; protected set; } = 1;
         public int height { get; protected set; } = 1;
-        public FilterMode filterMode { get; set; }
     }
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
+    public enum TextureFormat { RGB24 = 3 }
 
     public class Texture2D : Texture
     {
@@ -316,7 +244,6 @@ namespace UnityEngine
         public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
         public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
         internal byte[] png;
-        public void ReadPixels(Rect source, int destX, int destY) { }
         public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
         {
             var block = new Color[blockWidth * blockHeight];
@@ -328,7 +255,6 @@ namespace UnityEngine
         public void SetPixels(Color[] colors) { Array.Copy(colors, pixels, Math.Min(colors.Length, pixels.Length)); png = null; }
         public void Apply() { }
         public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
-        public bool LoadImage(byte[] data) { png = data; return true; }
 
         /// <summary>The pixels as an RGBA PNG (or the loaded file's own bytes).</summary>
         public byte[] EncodeToPNG()
@@ -398,10 +324,7 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
         readonly Dictionary<string, object> props = new Dictionary<string, object>();
         public void SetColor(string property, Color value) { props[property] = value; }
-        public Color GetColor(string property) { return props.TryGetValue(property, out var v) ? (Color)v : Color.white; }
         public void SetFloat(string property, float value) { props[property] = value; }
-        public float GetFloat(string property) { return props.TryGetValue(property, out var v) ? (float)v : 0f; }
-        public void SetTexture(string property, Texture value) { props[property] = value; }
     }
 
     public class YieldInstruction { }
@@ -417,7 +340,6 @@ namespace UnityEngine
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
     }
 
     public class ResourceRequest : AsyncOperation
@@ -425,17 +347,13 @@ namespace UnityEngine
         public Object asset { get; internal set; }
     }
 
-    /// <summary>Loads what ships in the Resources folder beside the binaries, and the assets the scene stand-ins register.</summary>
+    /// <summary>Loads what ships in the Resources folder beside the binaries.</summary>
     public static class Resources
     {
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
-        static readonly Dictionary<string, Func<Object>> registered = new Dictionary<string, Func<Object>>();
         static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
         internal static void Clear() { cache.Clear(); }
-
-        /// <summary>An asset that Unity would keep in a Resources folder but that is built in code (a prefab, a ScriptableObject).</summary>
-        public static void Register(string path, Func<Object> build) { registered[path] = build; cache.Remove(path); }
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
@@ -444,15 +362,11 @@ namespace UnityEngine
             string key = path + "|" + type.Name;
             if (cache.TryGetValue(key, out var hit)) return hit;
             Object asset = null;
-            if (registered.TryGetValue(path, out var build)) asset = Engine.BuildAsset(build);
-            else
+            var dir = Path.GetDirectoryName(Path.Combine(Root, path));
+            if (Directory.Exists(dir))
             {
-                var dir = Path.GetDirectoryName(Path.Combine(Root, path));
-                if (Directory.Exists(dir))
-                {
-                    var file = Directory.GetFiles(dir, Path.GetFileName(path) + ".*").Where(f => !f.EndsWith(".meta")).OrderBy(f => f).FirstOrDefault();
-                    if (file != null) asset = FromFile(file, type);
-                }
+                var file = Directory.GetFiles(dir, Path.GetFileName(path) + ".*").OrderBy(f => f).FirstOrDefault();
+                if (file != null) asset = FromFile(file, type);
             }
             if (asset != null && !type.IsInstanceOfType(asset)) asset = null;
             cache[key] = asset;
@@ -463,20 +377,15 @@ namespace UnityEngine
         {
             var dir = Path.Combine(Root, path);
             var list = new List<T>();
-            foreach (var r in registered.Keys.Where(k => k.StartsWith(path + "/")).OrderBy(k => k))
-                if (Load(r, typeof(T)) is T t) list.Add(t);
             if (Directory.Exists(dir))
-                foreach (var file in Directory.GetFiles(dir).Where(f => !f.EndsWith(".meta")).OrderBy(f => f))
+                foreach (var file in Directory.GetFiles(dir).OrderBy(f => f))
                     if (Load(Path.GetRelativePath(Root, Path.ChangeExtension(file, null)).Replace('\\', '/'), typeof(T)) is T t) list.Add(t);
             return list.ToArray();
         }
-        public static Object[] LoadAll(string path) { return LoadAll<Object>(path); }
 
-        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
-        public static ResourceRequest LoadAsync(string path, Type type)
+        public static ResourceRequest LoadAsync<T>(string path) where T : Object
         {
-            return new ResourceRequest { asset = Load(path, type), isDone = true, progress = 1f };
+            return new ResourceRequest { asset = Load(path, typeof(T)), isDone = true, progress = 1f };
         }
 
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }

@@ -68,11 +68,10 @@ namespace UnityEngine
             var st = source.transform;
             var gt = go.transform;
             gt.localPosition = st.localPosition; gt.localRotation = st.localRotation; gt.localScale = st.localScale;
-            if (st is RectTransform sr && gt is RectTransform gr)
-            {
-                gr.anchoredPosition = sr.anchoredPosition; gr.sizeDelta = sr.sizeDelta; gr.anchorMin = sr.anchorMin;
-                gr.anchorMax = sr.anchorMax; gr.pivot = sr.pivot; gr.offsetMin = sr.offsetMin; gr.offsetMax = sr.offsetMax;
-            }
+            var sr = (RectTransform)st;
+            var gr = (RectTransform)gt;
+            gr.anchoredPosition = sr.anchoredPosition; gr.sizeDelta = sr.sizeDelta; gr.pivot = sr.pivot;
+            gr.offsetMin = sr.offsetMin; gr.offsetMax = sr.offsetMax;
             map[st] = gt;
             foreach (var c in source.components)
             {

@@ -12,12 +12,8 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         internal string state;
-        internal float started, length;
         public bool IsName(string name) { return state == name; }
-        public float normalizedTime { get { return length <= 0f ? 1f : (Time.time - started) / length; } }
     }
-
-    public class RuntimeAnimatorController : Object { }
 
     public class Animator : Behaviour
     {
@@ -37,8 +33,6 @@ namespace UnityEngine
         List<string> layers = new List<string> { "Base Layer" };
         AnimatorStateInfo current;
 
-        public float speed { get; set; } = 1f;
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
         /// <summary>The scene stand-in registers the clips and their events (Unity keeps them in the controller asset).</summary>
         public Animator AddClip(string parameter, object value, string state, float length, string method = null, object argument = null)
@@ -55,7 +49,7 @@ namespace UnityEngine
             if (!isActiveAndEnabled) return;
             foreach (var clip in clips.Where(c => c.parameter == parameter && (c.value == null || c.value.Equals(value))).ToList())
             {
-                if (clip.state != null) current = new AnimatorStateInfo { state = clip.state, started = Time.time, length = clip.length };
+                if (clip.state != null) current = new AnimatorStateInfo { state = clip.state };
                 if (clip.method == null) continue;
                 var target = gameObject;
                 Engine.After(clip.length, () =>
@@ -73,15 +67,9 @@ namespace UnityEngine
         public void SetTrigger(string name) { Set(name, true); }
         public void ResetTrigger(string name) { parameters.Remove(name); }
         public void SetBool(string name, bool value) { Set(name, value); }
-        public void SetFloat(string name, float value) { Set(name, value); }
         public void SetInteger(string name, int value) { Set(name, value); }
-        public bool GetBool(string name) { return parameters.TryGetValue(name, out var v) && v is bool b && b; }
-        public float GetFloat(string name) { return parameters.TryGetValue(name, out var v) && v is float f ? f : 0f; }
         public int GetInteger(string name) { return parameters.TryGetValue(name, out var v) && v is int i ? i : 0; }
-        public void Play(string stateName) { current = new AnimatorStateInfo { state = stateName, started = Time.time }; Fire("state:" + stateName, null); }
-        public void Play(string stateName, int layer) { Play(stateName); }
-        public void Play(string stateName, int layer, float normalizedTime) { Play(stateName); }
-        public void Rebind() { parameters.Clear(); }
+        public bool GetBool(string name) { return parameters.TryGetValue(name, out var v) && v is bool b && b; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return current; }
         public int GetLayerIndex(string layerName) { return layers.IndexOf(layerName); }
         public void SetLayerWeight(int layerIndex, float weight) { layerWeights[layerIndex] = weight; }
@@ -90,20 +78,13 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public static Camera main { get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera") ?? Object.FindObjectOfType<Camera>(); } }
-        public float orthographicSize { get; set; } = 5f;
         public float fieldOfView { get; set; } = 60f;
-        public bool orthographic { get; set; } = true;
-        public Color backgroundColor { get; set; }
-        public float depth { get; set; }
         public RenderTexture targetTexture { get; set; }
-        public void Render() { }
     }
 
     public class RenderTexture : Texture
     {
         public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
-        public static RenderTexture active { get; set; }
     }
 
     public class Renderer : Component
@@ -111,22 +92,17 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
         public Material material { get; set; }
         public Material sharedMaterial { get { return material; } set { material = value; } }
-        public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; }
     }
 
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
     }
-
-    public class MeshRenderer : Renderer { }
 
     public struct Bounds
     {
-        public Vector3 center, size;
+        public Vector3 center;
     }
 
     public class SkinnedMeshRenderer : Renderer
@@ -142,9 +118,6 @@ namespace UnityEngine
 
     public class Canvas : Behaviour
     {
-        public int sortingOrder { get; set; }
-        public Camera worldCamera { get; set; }
-        public static void ForceUpdateCanvases() { }
     }
 
     public class CanvasGroup : Behaviour
@@ -166,9 +139,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(Engine.SceneRecord record) { this.record = record; }
         public string name { get { return record?.name; } }
         public int buildIndex { get { return record?.buildIndex ?? -1; } }
-        public bool isLoaded { get { return record != null; } }
-        public bool IsValid() { return record != null; }
-        public GameObject[] GetRootGameObjects() { return record?.roots.ToArray() ?? new GameObject[0]; }
     }
 
     public static class SceneManager
@@ -187,7 +157,6 @@ namespace UnityEngine.SceneManagement
             }
         }
 
-        public static int sceneCountInBuildSettings { get { return Engine.SceneNames.Count; } }
         public static Scene GetActiveScene() { return new Scene(Engine.ActiveScene); }
 
         public static void LoadScene(int sceneBuildIndex) { Engine.RequestLoad(sceneBuildIndex); }

@@ -32,7 +32,7 @@ namespace UnityEngine
         }
 
         class Timed { public float at; public Action action; }
-        class InvokeCall { public MonoBehaviour owner; public string method; public float at, repeat; }
+        class InvokeCall { public MonoBehaviour owner; public string method; public float at; }
 
         static readonly List<(string name, Action build)> buildScenes = new List<(string, Action)>();
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -56,7 +56,6 @@ namespace UnityEngine
             buildScenes.RemoveAll(s => s.name == name);
             buildScenes.Add((name, build));
         }
-        public static IReadOnlyList<string> SceneNames { get { return buildScenes.Select(s => s.name).ToList(); } }
 
         /// <summary>Starts a fresh engine: no objects, time 0, PlayerPrefs read from the data folder.</summary>
         public static void Reset(string persistentDataPath = null)
@@ -105,7 +104,6 @@ namespace UnityEngine
 
         // ---- scenes ----
         internal static int SceneIndex(string name) { return buildScenes.FindIndex(s => s.name == name); }
-        internal static string SceneName(int index) { return index >= 0 && index < buildScenes.Count ? buildScenes[index].name : null; }
 
         internal static void RequestLoad(int index) { pendingLoad = () => LoadNow(index); }
 
@@ -176,14 +174,6 @@ namespace UnityEngine
                 foreach (var root in rec.roots.ToArray())
                     foreach (var t in root.transform.SelfAndDescendants(true))
                         if (!t.gameObject.destroyed) yield return t.gameObject;
-        }
-
-        internal static IEnumerable<GameObject> Roots()
-        {
-            var list = new List<GameObject>();
-            if (active != null) list.AddRange(active.roots);
-            list.AddRange(dontDestroy.roots);
-            return list;
         }
 
         internal static GameObject Find(string path)
@@ -362,17 +352,9 @@ namespace UnityEngine
             return time >= c.resumeAt;
         }
 
-        internal static void Invoke(MonoBehaviour owner, string method, float delay, float repeat)
+        internal static void Invoke(MonoBehaviour owner, string method, float delay)
         {
-            invokes.Add(new InvokeCall { owner = owner, method = method, at = time + delay, repeat = repeat });
-        }
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
-        {
-            invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Any(i => i.owner == owner && i.method == method);
+            invokes.Add(new InvokeCall { owner = owner, method = method, at = time + delay });
         }
 
         /// <summary>Runs an action after a simulated delay (animation events, timed Destroy).</summary>
@@ -447,8 +429,8 @@ namespace UnityEngine
 
             foreach (var i in invokes.Where(i => i.at <= time).ToList())
             {
-                if (i.repeat > 0f) i.at += i.repeat; else invokes.Remove(i);
-                if (i.owner.destroyed) { invokes.Remove(i); continue; }
+                invokes.Remove(i);
+                if (i.owner.destroyed) continue;
                 var m = FindMethod(i.owner.GetType(), i.method, 0);
                 if (m != null) Invoke(i.owner, m, null);
             }

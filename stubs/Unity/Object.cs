@@ -16,8 +16,6 @@ namespace UnityEngine
         string objectName = "";
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
-        public HideFlags hideFlags { get; set; }
-        public int GetInstanceID() { return id; }
 
         static bool Dead(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
         public static implicit operator bool(Object o) { return !Dead(o); }
@@ -55,8 +53,6 @@ namespace UnityEngine
             Cloner.Place(clone, position, rotation);
             return clone;
         }
-        public static Object Instantiate(Object original) { return Cloner.Clone(original, null); }
-        public static Object Instantiate(Object original, Transform parent) { return Cloner.Clone(original, parent); }
 
         public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
         public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
@@ -74,9 +70,7 @@ namespace UnityEngine
         }
     }
 
-    public enum HideFlags { None = 0, HideAndDontSave = 61 }
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
     public sealed class GameObject : Object
     {
@@ -87,7 +81,6 @@ namespace UnityEngine
         internal Engine.SceneRecord scene;
         readonly Transform ownTransform;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -111,7 +104,6 @@ namespace UnityEngine
                 return !destroyed;
             }
         }
-        public bool isStatic { get; set; }
 
         public void SetActive(bool value)
         {
@@ -121,8 +113,6 @@ namespace UnityEngine
             bool now = activeInHierarchy;
             if (was != now) Engine.ActivationChanged(this, now);
         }
-
-        public bool CompareTag(string t) { return tag == t; }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
@@ -139,31 +129,14 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
         public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
-        public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type); }
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
         public T GetComponentInChildren<T>() { return transform.GetComponentInChildren<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return transform.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>() { return transform.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return transform.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return transform.GetComponentInParent<T>(); }
 
         public void SendMessage(string methodName) { Engine.SendMessage(this, methodName, null, false); }
         public void SendMessage(string methodName, object value) { Engine.SendMessage(this, methodName, value, true); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { Engine.SendMessage(this, methodName, value, true); }
-        public void SendMessage(string methodName, SendMessageOptions options) { Engine.SendMessage(this, methodName, null, false); }
-        public void BroadcastMessage(string methodName)
-        {
-            foreach (var t in transform.SelfAndDescendants(false)) Engine.SendMessage(t.gameObject, methodName, null, false);
-        }
 
         public static GameObject Find(string name) { return Engine.Find(name); }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return Engine.AllObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
-        }
-        public static GameObject CreatePrimitive(PrimitiveType type) { return new GameObject(type.ToString()); }
     }
 
     public class Component : Object
@@ -173,37 +146,17 @@ namespace UnityEngine
         public Transform transform { get { return owner?.transform; } }
         public override string name { get { return owner?.name; } set { if (owner != null) owner.name = value; } }
         public string tag { get { return owner.tag; } set { owner.tag = value; } }
-        public bool CompareTag(string t) { return owner.tag == t; }
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
-        public Component GetComponent(string type) { return owner.GetComponent(type); }
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
+        public void SendMessage(string methodName) { owner.SendMessage(methodName); }
+        public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             return transform.SelfAndDescendants(includeInactive).SelectMany(t => t.gameObject.components.OfType<T>()).ToArray();
         }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.parent)
-            {
-                var c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
-        public T[] GetComponentsInParent<T>()
-        {
-            var list = new List<T>();
-            for (var t = transform; t != null; t = t.parent) list.AddRange(t.gameObject.GetComponents<T>());
-            return list.ToArray();
-        }
-        public void SendMessage(string methodName) { owner.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -237,16 +190,9 @@ namespace UnityEngine
         }
         public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.methodName == methodName); }
         public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.root == routine); }
-        public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }
         public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
 
-        public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.Invoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { Engine.CancelInvoke(this, null); }
-        public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
+        public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
     }
 
     public class ScriptableObject : Object
@@ -259,8 +205,6 @@ namespace UnityEngine
             return so;
         }
     }
-
-    public enum Space { World, Self }
 
     public class Transform : Component, IEnumerable
     {
@@ -280,12 +224,8 @@ namespace UnityEngine
             get { return parentValue == null ? localRotation : parentValue.rotation * localRotation; }
             set { localRotation = value; }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-        public Vector3 lossyScale { get { return localScale; } }
-        public Vector3 forward { get { return Vector3.forward; } }
-        public Vector3 up { get { return Vector3.up; } }
-        public Vector3 right { get { return Vector3.right; } }
+
+        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } }
 
         public Transform parent { get { return parentValue; } set { SetParent(value); } }
         public Transform root { get { var t = this; while (t.parentValue != null) t = t.parentValue; return t; } }
@@ -310,7 +250,6 @@ namespace UnityEngine
         }
 
         public Transform GetChild(int index) { return children[index]; }
-        public int GetSiblingIndex() { return parentValue == null ? 0 : parentValue.children.IndexOf(this); }
         public void SetSiblingIndex(int index)
         {
             if (parentValue == null) return;
@@ -320,8 +259,8 @@ namespace UnityEngine
         }
         public void SetAsFirstSibling() { SetSiblingIndex(0); }
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null); }
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentValue) if (t == p) return true; return false; }
+
+        public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
 
         public Transform Find(string path)
         {
@@ -333,13 +272,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string path) { return Find(path); }
-
-        public void Translate(Vector3 v) { localPosition += v; }
-        public void Translate(float x, float y, float z) { localPosition += new Vector3(x, y, z); }
-        public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-        public void LookAt(Transform target) { }
 
         internal IEnumerable<Transform> SelfAndDescendants(bool includeInactive)
         {
@@ -356,17 +288,10 @@ namespace UnityEngine
     {
         public Vector2 anchoredPosition { get; set; }
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-        public Vector2 anchorMin { get; set; }
-        public Vector2 anchorMax { get; set; }
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 offsetMin { get; set; }
         public Vector2 offsetMax { get; set; }
         public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
-        public enum Axis { Horizontal, Vertical }
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            sizeDelta = axis == Axis.Horizontal ? new Vector2(size, sizeDelta.y) : new Vector2(sizeDelta.x, size);
-        }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -380,22 +305,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public class MultilineAttribute : Attribute { public MultilineAttribute() { } }
     [AttributeUsage(AttributeTargets.Class)]
-    public class CreateAssetMenuAttribute : Attribute { public string fileName { get; set; } public string menuName { get; set; } public int order { get; set; } }
-    [AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Method)]
-    public class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
-    [AttributeUsage(AttributeTargets.Class)]
-    public class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
+    public class CreateAssetMenuAttribute : Attribute { public string menuName { get; set; } }
 }
