@@ -302,15 +302,16 @@ namespace Blog
 
         static public void CheckTestOnBtn()
         {
-            if (GameObject.Find("Canvas/MainMenu") == null)
+            GameObject mainMenu = GameObject.Find("Canvas/MainMenu");
+            if (mainMenu == null)
                 return;
             if (GlobalVariables.strMyName.Contains("Testeric"))
             {
-                GameObject.Find("Canvas/MainMenu").transform.Find("TestON").gameObject.SetActive(true);
+                mainMenu.transform.Find("TestON").gameObject.SetActive(true);
             }
             else
             {
-                GameObject.Find("Canvas/MainMenu").transform.Find("TestON").gameObject.SetActive(false);
+                mainMenu.transform.Find("TestON").gameObject.SetActive(false);
             }
         }
 
