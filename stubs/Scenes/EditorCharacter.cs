@@ -22,7 +22,7 @@ namespace Scenes
             var editor = canvasGo.AddComponent<EditorChapterManager>();   // first: its Start runs before the category buttons'
             canvasGo.AddComponent<MenuManager>();
             var scena = canvasGo.AddComponent<ScenaControler>();
-            Cover(canvas);
+            Kit.Cover(canvas);
 
             var ok = Kit.Button(canvas, "Panel/ButtonOK", editor.OkButton);
             Kit.Tmp(canvas, "Panel/ButtonOK/Text", "OK");
@@ -161,13 +161,6 @@ namespace Scenes
         }
 
         /// <summary>The transition cover: opens when the scene starts; its close fires GoToNextScene (ScenaControler's moves).</summary>
-        public static void Cover(Transform canvas)
-        {
-            var cover = Kit.Image(canvas, "Panel/TransitionCover").gameObject;
-            cover.AddComponent<Animator>().AddClip("IsOpen", true, "Open", 0.5f).AddClip("IsOpen", false, "Close", 0.5f, "GoToNextScene");
-            cover.AddComponent<AnimationEventController>();
-        }
-
         /// <summary>ScrollX/Viewport/Content; the EditorScroll that the category's button toggles sits on ScrollX.</summary>
         static GameObject Content(Transform parent, string scroll, bool active, bool editorScroll = true)
         {

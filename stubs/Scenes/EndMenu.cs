@@ -31,9 +31,7 @@ namespace Scenes
             Kit.Add<ChapterPreview>(Kit.Obj(canvas, "ChapterPreview"), "freeInText", Kit.Tmp(canvas.transform, "ChapterPreview/FreeIn"));
 
             // the cover: closing ends in GoToNextScene; Home
-            var cover = Kit.Obj(canvas, "Panel/TransitionCover");
-            cover.AddComponent<Animator>().AddClip("IsOpen", true, "Open", 0.5f).AddClip("IsOpen", false, "Close", 0.5f, "GoToNextScene");
-            cover.AddComponent<AnimationEventController>();
+            Kit.Cover(canvas.transform);
             var home = Kit.Button(canvas.transform, "Panel/ButtonMainMenu", scena.GoToHome);
             Kit.Button(canvas.transform, "Panel/ButtonEditor", scena.GoToEditorCharacter);
             Kit.Button(canvas.transform, "Panel/ButtonRating", scena.GoToRating);

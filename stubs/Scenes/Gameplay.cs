@@ -124,10 +124,7 @@ namespace Scenes
             var momentFrame = Kit.Obj(panel, "MomentFrame");
 
             // the cover: closing ends in GoToNextScene; the buttons that leave the story
-            var cover = Kit.Obj(panel, "TransitionCover");
-            var coverAnim = cover.AddComponent<Animator>();
-            coverAnim.AddClip("IsOpen", true, "Open", 0.5f).AddClip("IsOpen", false, "Close", 0.5f, "GoToNextScene");
-            cover.AddComponent<AnimationEventController>();
+            var coverAnim = Kit.Cover(canvas.transform);
             canvas.AddComponent<MenuManager>();
             var scena = canvas.AddComponent<ScenaControler>();
             var home = Kit.Button(panel.transform, "ButtonMainMenu", scena.GoToHome);

@@ -14,7 +14,7 @@ namespace Scenes
             var canvas = Kit.Obj("Canvas");
             canvas.AddComponent<MenuManager>();
             var scena = canvas.AddComponent<ScenaControler>();
-            EditorCharacter.Cover(canvas.transform);
+            Kit.Cover(canvas.transform);
             Kit.Add<EscapeButton>(canvas, "btnHome", Kit.Button(canvas.transform, "Panel/ButtonHome", scena.GoToHome));
         }
     }
