@@ -25,10 +25,8 @@ namespace TMPro
     public class TMP_InputField : Selectable
     {
         public class SubmitEvent : UnityEvent<string> { }
-        public class OnChangeEvent : UnityEvent<string> { }
 
         public string text = "";
         public SubmitEvent onEndEdit = new SubmitEvent();
-        public OnChangeEvent onValueChanged = new OnChangeEvent();
     }
 }

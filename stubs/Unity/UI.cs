@@ -53,16 +53,6 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
     }
 
-    public class InputField : Selectable
-    {
-        public class SubmitEvent : UnityEvent<string> { }
-        public class OnChangeEvent : UnityEvent<string> { }
-
-        public string text = "";
-        public SubmitEvent onEndEdit = new SubmitEvent();
-        public OnChangeEvent onValueChanged = new OnChangeEvent();
-    }
-
     public class Slider : Selectable
     {
         public class SliderEvent : UnityEvent<float> { }
