@@ -50,9 +50,9 @@ namespace Scenes
             var hairTypes = Content(hairStyle.transform, "ScrollHairType", true, false);
             Item(hairTypes, "HairItem", TYPE.HairType, editor, 0);
             var hairColors = Content(hairStyle.transform, "ScrollHairColor", true, false);
-            Item(hairColors, "ColorItem", TYPE.HairColor, editor, 0);
+            Item(hairColors, "ColorItem", TYPE.HairColor, editor, 0, null);
             var hairColors2 = Content(hairStyle.transform, "ScrollHairColor2", false, false);
-            Item(hairColors2, "ColorItem2", TYPE.HairColor2, editor, 0);
+            Item(hairColors2, "ColorItem2", TYPE.HairColor2, editor, 0, null);
             var scroll2 = hairColors2.transform.parent.parent.gameObject;
             Button classic = null, ombre = null;
             classic = StyleButton(hairStyle.transform, "Classic", () => { editor.ChangeOmbreStatus(false); scroll2.SetActive(false); Mark(classic, ombre); });
@@ -64,7 +64,7 @@ namespace Scenes
             var skin = Content(izmene, "ScrollSkin", false);
             Item(skin, "SkinItem", TYPE.SkinColor, editor, 0);
             var eyes = Content(izmene, "ScrollEyes", false, false);
-            Item(eyes, "EyeItem", TYPE.EyesColor, editor, 0);
+            Item(eyes, "EyeItem", TYPE.EyesColor, editor, 0, null);
             var eyeOptions = Kit.Obj(izmene, "EyeOptions", false);
             eyeOptions.AddComponent<EditorScroll>();
             var options = new[] { "EyeLeft", "EyeBoth", "EyeRight" }.Select((n, i) => EyeOption(eyeOptions.transform, n, i)).ToList();
@@ -87,7 +87,7 @@ namespace Scenes
             var scarfs = Parts(clothesScroll, "Scarfs", editor, 0, ActorPrefab.Scarfs);
             var clothesColorHolder = Kit.Obj(izmene, "HolderZaBojeOdece", false);
             var clothesColors = Content(clothesColorHolder.transform, "ScrollClothesColor", true, false);
-            Item(clothesColors, "ColorClothes", TYPE.ColorClothes, editor, 0);
+            Item(clothesColors, "ColorClothes", TYPE.ColorClothes, editor, 0, null);
             var earrings = Accessories(izmene, "ScrollEarrings", TYPE.Earrings, editor, 4);
             var glasses = Accessories(izmene, "ScrollGlasses", TYPE.Glasses, editor, 3);
             var necklaces = Accessories(izmene, "ScrollNecklaces", TYPE.Necklaces, editor, 3);
@@ -169,14 +169,19 @@ namespace Scenes
             return Kit.Obj(s, "Viewport/Content");
         }
 
-        /// <summary>A list item: colour/picture Image at child `imageIndex`, then Selected and Locker; a tap selects it.</summary>
-        static EditorScrollItem Item(GameObject content, string name, TYPE type, EditorChapterManager editor, int imageIndex, bool locked = true)
+        /// <summary>A list item: colour/picture Image at child `imageIndex`, then Selected and Locker (none for colours,
+        /// locked null); a tap selects it.</summary>
+        static EditorScrollItem Item(GameObject content, string name, TYPE type, EditorChapterManager editor, int imageIndex, bool? locked = true)
         {
             var go = Kit.Obj(content, name);
             for (int i = 0; i < imageIndex; i++) Kit.Image(go.transform, "Frame" + i);
             Kit.Image(go.transform, "Color");
-            var locker = Kit.Image(go.transform, "Locker", locked).gameObject;
-            locker.AddComponent<Animator>();
+            GameObject locker = null;
+            if (locked != null)
+            {
+                locker = Kit.Image(go.transform, "Locker", locked.Value).gameObject;
+                locker.AddComponent<Animator>();
+            }
             var item = Kit.Add<EditorScrollItem>(go, "editor", editor, "scrollItemType", type,
                 "selected", Kit.Obj(go, "Selected", false), "locker", locker);
             go.AddComponent<Image>();

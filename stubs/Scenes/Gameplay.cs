@@ -36,7 +36,8 @@ namespace Scenes
             var actorText = Kit.Obj(talk, "Actor_Text");
             actorText.AddComponent<CanvasGroup>();
             actorText.AddComponent<Animator>();
-            Kit.Tmp(actorText.transform, "Name/Text");
+            Kit.Tmp(actorText.transform, "Name");          // the speaker's name (ActorManager)
+            Kit.Tmp(actorText.transform, "Name/Text");     // its colour (TextBox)
             Kit.Image(actorText.transform, "HolderTexBox/Image", false);
             Kit.Image(actorText.transform, "HolderTexBox/Cloud", false);
             Kit.Image(actorText.transform, "HolderTexBox/ImageNarator", false);

@@ -152,7 +152,8 @@ namespace UnityEngine
         public void SendMessage(string methodName) { owner.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
+        // Unity looks at this object first, whatever its active state, then at the children.
+        public T GetComponentInChildren<T>(bool includeInactive) { return owner.components.OfType<T>().Concat(GetComponentsInChildren<T>(includeInactive)).FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             return transform.SelfAndDescendants(includeInactive).SelectMany(t => t.gameObject.components.OfType<T>()).ToArray();

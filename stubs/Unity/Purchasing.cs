@@ -1,9 +1,9 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): a billing service that initialises with the configured products and
 // no receipts, and answers every purchase as not paid (OnPurchaseFailed). Only a test's own call may make it answer
 // paid: StandardPurchasingModule.PayNext = true makes the next purchase go through ProcessPurchase. As a real store
-// does, a paid non-consumable keeps its receipt (a file in the save folder) and is reported with it at the next start.
+// does, a paid non-consumable keeps its receipt and is reported with it at the next start of the same test process;
+// receipts live in memory only (per save folder), so no file and no new process owns anything.
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 
 namespace UnityEngine.Purchasing
@@ -93,8 +93,7 @@ namespace UnityEngine.Purchasing
         {
             var store = new Store { listener = listener };
             store.products.all.AddRange(builder.products);
-            var receipts = File.Exists(Store.ReceiptsPath) ? File.ReadAllLines(Store.ReceiptsPath) : new string[0];
-            foreach (var p in store.products.all) p.hasReceipt = receipts.Contains(p.definition.id);
+            foreach (var p in store.products.all) p.hasReceipt = Store.Receipts.Contains(p.definition.id);
             Engine.Post(() => listener.OnInitialized(store, store));
         }
 
@@ -102,7 +101,18 @@ namespace UnityEngine.Purchasing
         {
             internal IStoreListener listener;
             public ProductCollection products { get; } = new ProductCollection();
-            internal static string ReceiptsPath { get { return Path.Combine(Application.persistentDataPath, "Receipts.txt"); } }
+            // Readonly, so a new start in the same process (Engine.Reset) keeps what a test paid.
+            static readonly Dictionary<string, HashSet<string>> receipts = new Dictionary<string, HashSet<string>>();
+
+            internal static HashSet<string> Receipts
+            {
+                get
+                {
+                    if (!receipts.TryGetValue(Application.persistentDataPath, out var owned))
+                        receipts[Application.persistentDataPath] = owned = new HashSet<string>();
+                    return owned;
+                }
+            }
 
             public void InitiatePurchase(Product product)
             {
@@ -110,7 +120,7 @@ namespace UnityEngine.Purchasing
                 StandardPurchasingModule.PayNext = false;
                 Debug.Log("Purchasing: " + product.definition.id + (paid ? " paid" : " not paid"));
                 if (paid && product.definition.type == ProductType.NonConsumable)
-                    File.AppendAllLines(ReceiptsPath, new[] { product.definition.id });
+                    Receipts.Add(product.definition.id);
                 if (paid)
                     Engine.Post(() => listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product }));
                 else

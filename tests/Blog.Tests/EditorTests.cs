@@ -60,6 +60,7 @@ namespace Blog.Tests
             Assert.True(Active(Me + "Kosa/Back/HairBack_Curls") && Active(Me + "Kosa/Front/HairFront_Curls_Ombre"));
             Assert.False(Active(Me + "Kosa/Back/HairBack_Default"));
             Assert.Equal(book.GetHairColor2("4").col, Mesh("Kosa/Back/HairBack_Curls_Ombre"));
+            Assert.False(Active("Canvas/UnlockPanel"));   // colours have no lock
             Click("Canvas/DonjiHolder/Basic/ButtonBojaKoze", H + "ScrollSkin/Viewport/Content/2");
             Assert.Equal(book.GetSkinColor("2").col, Mesh("Body/SPRITE_Me_Body"));
             Click("Canvas/DonjiHolder/Basic/ButtonBojaOciju", H + "EyeOptions/EyeLeft", H + "ScrollEyes/Viewport/Content/1",
@@ -77,6 +78,7 @@ namespace Blog.Tests
             Assert.True(Active(Me + "Odeca/Gornji_Delovi/Top_1"));
             Assert.False(Active(Me + "Odeca/Gornji_Delovi/Top_0"));
             Assert.Equal(book.GetClothesColor("3").col, Mesh("Odeca/Gornji_Delovi/Top_1"));
+            Assert.False(Active("Canvas/UnlockPanel"));
             Click("Canvas/DesniHolder/ButtonAccessories", H + "ScrollEarrings/Viewport/Content/1");
             Assert.True(Active(Me + "Head/Earrings_Pearl"));
 
@@ -115,19 +117,23 @@ namespace Blog.Tests
             Assert.False(Active("Canvas/UnlockPanel") || Active(H + "ScrollOutfits/Viewport/Content/5/Locker"));
             Assert.Equal(1, PlayerPrefs.GetInt("Clothes_5"));
             Assert.Equal("0", Host.At("Canvas/Panel/Coins/Text").GetComponent<TMPro.TextMeshProUGUI>().text);
+
+            // an outfit unlocked by the rewarded ad, and the one by coins, are still unlocked on the next visit
+            var unlocks = File.ReadAllText(Path.Combine(Game.DataDir, "Unlocks.xml"));
+            Click(H + "ScrollOutfits/Viewport/Content/4", "Canvas/UnlockPanel/Holder/ButtonAd");
+            Assert.Equal(unlocks, File.ReadAllText(Path.Combine(Game.DataDir, "Unlocks.xml")));
+            SceneManager.LoadScene("EditorCharacter");
+            Host.Wait(1);
+            Assert.False(Active(H + "ScrollOutfits/Viewport/Content/4/Locker") || Active(H + "ScrollOutfits/Viewport/Content/5/Locker"));
         }
 
         [Fact]
-        public void ALockedDressUnlocksWithCoinsOrARewardedAd()
+        public void ALockedDressUnlocksWithARewardedAd()
         {
-            ToEditor(coins: 10);
-            Click("Canvas/DesniHolder/ButtonClothes", "Canvas/DonjiHolder/Clothes/ButtonDresses", H + "ScrollClothes/Viewport/Dresses/2");
-            Assert.Equal("0", Unlock("Dress", "2").Value);
-            Click("Canvas/UnlockPanel/Holder/ButtonCoins");
-            Assert.Equal("1", Unlock("Dress", "2").Value);
-            Assert.Equal(0, PlayerPrefs.GetInt("Coins"));
-
-            Click(H + "ScrollClothes/Viewport/Dresses/3", "Canvas/UnlockPanel/Holder/ButtonAd");
+            ToEditor();
+            Click("Canvas/DesniHolder/ButtonClothes", "Canvas/DonjiHolder/Clothes/ButtonDresses", H + "ScrollClothes/Viewport/Dresses/3");
+            Assert.Equal("0", Unlock("Dress", "3").Value);
+            Click("Canvas/UnlockPanel/Holder/ButtonAd");
             Assert.False(Active("Canvas/UnlockPanel") || Active(H + "ScrollClothes/Viewport/Dresses/3/Locker"));
             Assert.Equal("1", Unlock("Dress", "3").Value);
             Assert.True(Active(Me + "Odeca/Haljine/Dress_3"));

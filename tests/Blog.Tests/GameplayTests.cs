@@ -98,10 +98,10 @@ namespace Blog.Tests
             Assert.Contains("button " + Talk + "ButtonEOL", typing);
             Host.Click(Talk + "ButtonEOL");
             var line = Seen();
-            Assert.Contains("Actor_Text/Name/Text: Mia", line);
+            Assert.Contains("Actor_Text/Name: Mia", line);
             Assert.Contains("TextBox/Text: Hi, I am Mia! Today I start my own fashion blog.", line);
             Assert.Contains("TextBox/Text: My puppy Lady Daredevil is still asleep", Next());
-            Assert.Contains("Actor_Text/Name/Text: Steven", Next());
+            Assert.Contains("Actor_Text/Name: Steven", Next());
 
             Host.Click("Canvas/Panel/ButtonMainMenu");
             Assert.Equal("MainMenu", Host.Scene);
@@ -281,6 +281,15 @@ namespace Blog.Tests
             Assert.Contains("button Canvas/Panel/ButtonEditor", NextUntil("pick a new outfit"));
             NextUntil("To be continued...");
             Assert.Equal("End", PlayerPrefs.GetString("Finished_3"));
+            Next();
+            Host.Wait(1);
+            Host.Click("Canvas/MainMenu/ButtonEmptyEnd");   // chapter 4 is free to unlock: the rewarded ad opens it
+            var end = Seen();
+            Assert.Contains("ButtonEmptyEnd/Chapter/Text: Chapter 4", end);
+            Assert.DoesNotContain("TextTime", end);
+            Host.Click("Canvas/MainMenu/ButtonEmptyEnd");
+            Host.Wait(2);
+            Assert.Equal("Gameplay", Host.Scene);
         }
 
         [Fact]

@@ -147,11 +147,6 @@ namespace Blog
                 return;
             }
 
-            if (isSpecialItem)
-            {
-                PlayerPrefs.SetInt(scrollItemType.ToString() + "_" + this.gameObject.name, 1);
-            }
-
             Instantiate(editor.coinParticle, editor.unlockPanel.transform.GetChild(0).Find("Coin").position, Quaternion.identity);
 
             editor.unlockPanel.SetActive(false);
@@ -163,7 +158,12 @@ namespace Blog
 
             editor.lastUnlockedSelected = this;
 
-            editor.UpdateUnlocks(this);
+            if (isSpecialItem)
+            {
+                PlayerPrefs.SetInt(scrollItemType.ToString() + "_" + this.gameObject.name, 1);
+            }
+            else
+                editor.UpdateUnlocks(this);
         }
 
         public void DeactivateUnlockPanel()

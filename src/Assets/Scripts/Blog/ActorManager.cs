@@ -253,7 +253,7 @@ namespace Blog
                     {
                         name = ArabicFixer.Fix(name, false, false);
                     }
-                    actorName.GetComponentInChildren<TextMeshProUGUI>(true).text = name;
+                    actorName.GetComponentInChildren<TextMeshProUGUI>().text = name;
                 }
                 else
                 {
@@ -269,18 +269,18 @@ namespace Blog
                     {
                         name = ArabicFixer.Fix(name, false, false);
                     }
-                    actorName.GetComponentInChildren<TextMeshProUGUI>(true).text = name;
+                    actorName.GetComponentInChildren<TextMeshProUGUI>().text = name;
                 }
 
                 if (!firstSetName)
                 {
-                    lastActorName = actorName.GetComponentInChildren<TextMeshProUGUI>(true).text;
+                    lastActorName = actorName.GetComponentInChildren<TextMeshProUGUI>().text;
                     firstSetName = true;
                 }
 
-                if (lastActorName != actorName.GetComponentInChildren<TextMeshProUGUI>(true).text)
+                if (lastActorName != actorName.GetComponentInChildren<TextMeshProUGUI>().text)
                 {
-                    lastActorName = actorName.GetComponentInChildren<TextMeshProUGUI>(true).text;
+                    lastActorName = actorName.GetComponentInChildren<TextMeshProUGUI>().text;
                     actorName.SetActive(false);
                     StartCoroutine(EnableName(actorName));
                 }
@@ -289,8 +289,8 @@ namespace Blog
                     actorName.SetActive(true);
                 }
             }
-            if (actorName.GetComponentInChildren<TextMeshProUGUI>(true).text == "none")
-                actorName.GetComponentInChildren<TextMeshProUGUI>(true).text = string.Empty;
+            if (actorName.GetComponentInChildren<TextMeshProUGUI>().text == "none")
+                actorName.GetComponentInChildren<TextMeshProUGUI>().text = string.Empty;
 
             if (currentActor == "Me")
             {

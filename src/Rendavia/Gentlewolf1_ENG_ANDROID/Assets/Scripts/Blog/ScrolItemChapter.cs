@@ -20,6 +20,7 @@ namespace Blog
 			if (SceneManager.GetActiveScene().name == "EndMenu")
 			{
 				ChapterPreview.instance.chapterToUnlock = gameObject;
+				StartCoroutine(ChapterSetting());
 			}
 		}
 
