@@ -39,7 +39,7 @@ namespace Scenes
                 "chapterNumber", Kit.Tmp(p, "Number", "", false), "bigChapterImage", Kit.Image(p, "BigImage", false),
                 "playButton", Kit.Obj(p, "Play", false), "trailerButton", Kit.Obj(p, "Trailer", false),
                 "coinsButton", Kit.Obj(p, "Coins", false), "locker", Kit.Obj(p, "Locker", false),
-                "trailerList", new[] { "null", "null", "null", "null", "null", "null" });
+                "trailerList", new[] { "null", "null", "null", "null", "null" });
             Kit.Add<CooldownCheckerPreview>(preview, "timer", Kit.Tmp(p, "Locker/Timer/Text"));
 
             // the cover: closing ends in GoToNextScene; Home

@@ -74,7 +74,7 @@ namespace Scenes
             Kit.Add<Scroll>(scroll, "lockedMaterial", new Material(Shader.Find("Sepia")) { name = "Locked" },
                 "unlockedMaterial", new Material(Shader.Find("UI/Default")) { name = "Unlocked" });
             Kit.Add<ScrollManager>(scroll, "spriteChapterThumb", new[] { Kit.Blank("chapter_1"), Kit.Blank("chapter_2"),
-                Kit.Blank("chapter_3"), Kit.Blank("chapter_4"), Kit.Blank("chapter_5"), Kit.Blank("chapter_teenStory") });
+                Kit.Blank("chapter_3"), Kit.Blank("chapter_4"), Kit.Blank("chapter_5"), Kit.Blank("chapter_6"), Kit.Blank("chapter_teenStory") });
             // ButtonEmpty: children by index (3 is renamed to the chapter number and counts down a locked chapter).
             var item = scroll.transform;
             Kit.Button(item, "ButtonEmpty");
@@ -104,7 +104,7 @@ namespace Scenes
                 "freeInText", Kit.Tmp(p, "Locker/Timer/FreeIn"),
                 "trailerList", new[] { "null", "null", "null", "null", "null" },
                 "spriteChapterThumb", new[] { Kit.Blank("chapter_preview_1"), Kit.Blank("chapter_preview_2"),
-                    Kit.Blank("chapter_preview_3"), Kit.Blank("chapter_preview_4"), Kit.Blank("chapter_preview_5") },
+                    Kit.Blank("chapter_preview_3"), Kit.Blank("chapter_preview_4"), Kit.Blank("chapter_preview_5"), Kit.Blank("chapter_preview_6") },
                 "locker", Kit.Obj(p, "Locker"), "timer", timer, "newChapterDate", Kit.Obj(p, "NewChapterDate", false));
             Kit.Add<CooldownCheckerPreview>(canvas, "timer", timer);
             p.Find("Play").GetComponent<Button>().onClick.AddPersistentListener(chapterPreview.playChapter);

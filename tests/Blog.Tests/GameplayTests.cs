@@ -44,6 +44,7 @@ namespace Blog.Tests
             PlayerPrefs.SetInt("currentLine", place[3]);
             PlayerPrefs.SetInt("currentAnswer", -1);
             foreach (var f in finished) PlayerPrefs.SetString("Finished_" + f, "End");
+            PlayerPrefs.SetInt("ChapterStatus_" + place[0], (int)GlobalEnum.ChapterStatus.Unlock);
             PlayerPrefs.Save();
             Reopen(chapter);
         }
@@ -152,6 +153,33 @@ namespace Blog.Tests
             Assert.Equal("Gameplay", Host.Scene);
             Assert.Contains("ChapterName/Holder/Text: The Party", Seen());
             Assert.Contains("TextBox/Text: Saturday night. Steven's party has begun.", Seen());
+        }
+
+        [Fact]
+        public void ChapterFourEndsAfterItsBlogTitleChoiceAndTheLastChapterEndsWithTheTrailer()
+        {
+            Resume("4", 3, 0, "1", "2", "3");
+            NextUntil("What should I call my camp post?");
+            Next();
+            Host.Click(Talk + "Choiceser/Answer1");
+            Host.Wait(1);
+            Assert.Contains("Title: Lake Days", Host.Look());
+            Host.Click("Canvas/ButtonHome");
+            Host.Click("Canvas/MainMenu/PlayBtn");
+            Play("4");
+            Assert.Contains("Perfect. Just like the lake!", Seen());
+            NextUntil("To be continued...");
+            Next();
+            Host.Wait(1);
+            Assert.Equal("EndMenu", Host.Scene);
+            Assert.Contains("ButtonEmptyEnd/Chapter/Text: Chapter 5", Seen());
+
+            Resume("5", 4, 0, "1", "2", "3", "4");
+            NextUntil("let's shine!");
+            Next();
+            Host.Wait(1);
+            Assert.Contains("ButtonEmptyEnd/WatchTrailer/TextHolder/Text: TRAILER", Seen());
+            Assert.Contains("OpenURL: https://www.youtube.com/", MainMenuTests.Output(() => Host.Click("Canvas/MainMenu/ButtonEmptyEnd")));
         }
 
         [Fact]

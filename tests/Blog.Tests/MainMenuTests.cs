@@ -13,7 +13,7 @@ namespace Blog.Tests
         const string Preview = "Canvas/Chapters/ChapterPreview/";
 
         /// <summary>What the game prints (OpenURL on stdout, Debug.Log on stderr) while the action runs.</summary>
-        static string Output(Action action)
+        internal static string Output(Action action)
         {
             TextWriter o = Console.Out, e = Console.Error;
             var w = new StringWriter();
@@ -96,7 +96,7 @@ namespace Blog.Tests
             Assert.Contains("button " + Preview + "Coins", look);
             Assert.DoesNotContain("button " + Preview + "Play", look);
 
-            var output = Output(() => Host.Click(Item + "[5]"));
+            var output = Output(() => Host.Click(Item + "[6]"));
             Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.example.teenstory", output);
         }
 
@@ -243,6 +243,7 @@ namespace Blog.Tests
             Game.Restart();
             Host.Wait(5);
             var look = Host.Look();
+            Assert.Contains("button Canvas/MainMenu/TestON/ScreenShot", look);
             Assert.Contains("Canvas/MainMenu/TestChapter/Text: Chapter 5", look);
             Assert.Contains(" FPS\\nMainMenu", look);
             Host.Click("Canvas/MainMenu/TestChapter");

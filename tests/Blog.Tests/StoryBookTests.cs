@@ -18,10 +18,11 @@ namespace Blog.Tests
         public void TheStoryBookHoldsEveryChapterWithItsStateAndTheActors()
         {
             var book = OpenBook();
-            Assert.Equal(new[] { "1", "2", "3", "4", "5", "teenStory" }, book.listChapter.Select(c => c.name));
+            Assert.Equal(new[] { "1", "2", "3", "4", "5", "6", "teenStory" }, book.listChapter.Select(c => c.name));
             Assert.Equal(GlobalEnum.ChapterStatus.FreeToUnlock, book.listChapter[3].state);
             Assert.Equal(GlobalEnum.ChapterStatus.Lock, book.listChapter[4].state);
-            Assert.Equal(GlobalEnum.ChapterStatus.Promotion, book.listChapter[5].state);
+            Assert.Equal(GlobalEnum.ChapterStatus.End, book.listChapter[5].state);
+            Assert.Equal(GlobalEnum.ChapterStatus.Promotion, book.listChapter[6].state);
             Assert.Equal("A New Blog", book.listChapter[0].dicNameLanguages["_usa"]);
             Assert.NotNull(book.GetActorData("Me"));
             Assert.NotNull(book.GetActorData("Steven"));

@@ -252,6 +252,7 @@ namespace Blog
                 chapBtn = GameObject.Find("Canvas/MainMenu/TestChapter/Text").GetComponent<TextMeshProUGUI>();
                 chapBtn.text = "Chapter " + (chapNum + 1).ToString();
                 RefereshTestBtnName();
+                CheckTestOnBtn();
             }
 
 
