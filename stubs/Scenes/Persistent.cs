@@ -25,10 +25,12 @@ namespace Scenes
             cms.AddComponent<NotificationLogic>();
 
             var sound = Kit.Obj("SoundManager");
-            foreach (var name in sources) Kit.Obj(sound, name).AddComponent<AudioSource>();
-            var one = Kit.Obj(sound, "MusicOne").AddComponent<AudioSource>();
+            foreach (var name in sources)
+                Kit.Add<AudioSource>(Kit.Obj(sound, name), "clip", new AudioClip(name), "playOnAwake", false);   // a blank effect
+            // the music: looping sources that play when SoundManager enables them
+            var one = Kit.Add<AudioSource>(Kit.Obj(sound, "MusicOne"), "loop", true);
             one.clip = (AudioClip)Resources.Load(GlobalVariables.projectName + "/Audio/MainTheme");
-            var two = Kit.Obj(sound, "MusicTwo").AddComponent<AudioSource>();
+            var two = Kit.Add<AudioSource>(Kit.Obj(sound, "MusicTwo"), "loop", true);
             Kit.Add<SoundManager>(sound, "audioMixer", new AudioMixer(), "oneSnapshot", new AudioMixerSnapshot(),
                 "twoSnapshot", new AudioMixerSnapshot(), "oneSnapshotAudio", one, "twoSnapshotAudio", two);
 

@@ -404,7 +404,8 @@ namespace UnityEngine
                     asset = type == typeof(Texture2D) || type == typeof(Texture) ? (Object)tex : new Sprite { texture = tex };
                     break;
                 case ".wav": case ".ogg": case ".mp3":
-                    asset = new AudioClip(name);
+                    var wav = File.ReadAllBytes(file);   // the length from the header's byte rate
+                    asset = new AudioClip(name, (wav.Length - 44f) / System.BitConverter.ToInt32(wav, 28));
                     break;
                 default:
                     return null;

@@ -229,6 +229,7 @@ namespace UnityEngine
                 foreach (var mb in t.gameObject.components.OfType<MonoBehaviour>().ToList())
                     if (!mb.destroyed && t.gameObject.activeInHierarchy) Wake(mb);
                 foreach (var an in t.gameObject.components.OfType<Animator>().ToList()) if (an.enabled) an.OnEnable();
+                foreach (var au in t.gameObject.components.OfType<AudioSource>().ToList()) if (au.enabled) au.Enabled(true);
             }
         }
 
@@ -239,6 +240,7 @@ namespace UnityEngine
             foreach (var t in go.transform.SelfAndDescendants(true).ToList())
             {
                 if (!t.gameObject.activeSelf && t != go.transform) continue;
+                foreach (var au in t.gameObject.components.OfType<AudioSource>()) au.Enabled(false);
                 foreach (var mb in t.gameObject.components.OfType<MonoBehaviour>().ToList())
                 {
                     coroutines.RemoveAll(c => c.owner == mb);
@@ -249,6 +251,7 @@ namespace UnityEngine
 
         internal static void EnabledChanged(Behaviour b, bool now)
         {
+            if (b is AudioSource au && b.gameObject.activeInHierarchy) au.Enabled(now);
             var mb = b as MonoBehaviour;
             if (mb == null || Suppressed(b.gameObject) || !b.gameObject.activeInHierarchy) return;
             if (now) Wake(mb);

@@ -25,10 +25,6 @@ namespace UnityEngine.Events
 
         protected void AddCall(Delegate call) { calls.Add(call); }
 
-        protected void RemoveCall(Delegate call) { calls.RemoveAll(c => c.Equals(call)); }
-
-        public int GetPersistentEventCount() { return persistentCalls.Count; }
-
         public void SetPersistentListenerState(int index, UnityEventCallState state) { persistentStates[index] = state; }
 
         // Runtime listeners only; the persistent ones stay, as in Unity.
@@ -52,7 +48,6 @@ namespace UnityEngine.Events
     {
         public void AddPersistentListener(UnityAction call) { AddPersistent(call); }
         public void AddListener(UnityAction call) { AddCall(call); }
-        public void RemoveListener(UnityAction call) { RemoveCall(call); }
         public void Invoke() { InvokeCalls(c => ((UnityAction)c)()); }
     }
 
@@ -60,7 +55,6 @@ namespace UnityEngine.Events
     {
         public void AddPersistentListener(UnityAction<T0> call) { AddPersistent(call); }
         public void AddListener(UnityAction<T0> call) { AddCall(call); }
-        public void RemoveListener(UnityAction<T0> call) { RemoveCall(call); }
         public void Invoke(T0 arg0) { InvokeCalls(c => ((UnityAction<T0>)c)(arg0)); }
     }
 }

@@ -54,8 +54,8 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>The active scene, each visible text (and input field) with its path and value, each button that a tap
-        /// reaches; a path that several objects share gets [k], the k-th of them, as click takes it.</summary>
+        /// <summary>The active scene, each visible text (and input field) with its path and value, each sound playing, each
+        /// button that a tap reaches; a path that several objects share gets [k], the k-th of them, as click takes it.</summary>
         public static string Look()
         {
             var sb = new StringBuilder("scene " + Scene + "\n");
@@ -70,6 +70,7 @@ namespace UnityEngine
                     else if (c is TMP_InputField tf && tf.enabled) text = tf.text + " ";
                     else if (c is Slider sl && sl.enabled) text = sl.value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
                     if (!string.IsNullOrEmpty(text)) sb.Append("text   ").Append(PathOf(go)).Append(": ").Append(text.Replace("\n", "\\n")).Append('\n');
+                    if (c is AudioSource a && a.isPlaying) sb.Append("sound  ").Append(PathOf(go)).Append(": ").Append(a.clip.name).Append('\n');
                     if (c is Button b && Interactable(b)) buttons.Add(PathOf(go));
                 }
             }

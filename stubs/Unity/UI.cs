@@ -33,15 +33,12 @@ namespace UnityEngine.UI
         // The target graphic: the Image on the same object, as the editor sets it.
         public Image image { get { return GetComponent<Image>(); } }
 
-        // As in Unity: false too when a CanvasGroup on it or above it (up to one that ignores its parents) is not interactable.
+        // As in Unity: false too when a CanvasGroup on it or above it is not interactable.
         public bool IsInteractable()
         {
             for (Transform t = transform; t != null; t = t.parent)
-                foreach (CanvasGroup g in t.GetComponents<CanvasGroup>())
-                {
+                foreach (CanvasGroup g in t.gameObject.GetComponents<CanvasGroup>())
                     if (g.enabled && !g.interactable) return false;
-                    if (g.ignoreParentGroups) return interactable;
-                }
             return interactable;
         }
     }
@@ -57,18 +54,16 @@ namespace UnityEngine.UI
     {
         public class SliderEvent : UnityEvent<float> { }
 
-        public float minValue = 0;
-        public float maxValue = 1;
         public SliderEvent onValueChanged = new SliderEvent();
         float m_Value;
 
-        // Clamped to minValue..maxValue; onValueChanged when it changes, as in Unity.
+        // Clamped to 0..1 (the default range); onValueChanged when it changes, as in Unity.
         public float value
         {
             get { return m_Value; }
             set
             {
-                float v = Mathf.Clamp(value, minValue, maxValue);
+                float v = Mathf.Clamp01(value);
                 if (v == m_Value) return;
                 m_Value = v;
                 onValueChanged.Invoke(v);

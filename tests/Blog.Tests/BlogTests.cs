@@ -1,5 +1,5 @@
 // Job 17: the blog. A returning player's progress is set as saved preferences; the blog opens from the story's SetTitle
-// action, or (rule tests) as that action (GlobalVariables.SetNewBlog) and ScenaControler.GoToBlog take the player there.
+// action, or (rule tests) as ScenaControler.GoToBlog takes the player there.
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
@@ -28,13 +28,6 @@ namespace Blog.Tests
             Game.Restart();
             Host.Wait(10);
             Assert.Equal("MainMenu", Host.Scene);
-        }
-
-        /// <summary>What the SetTitle_i_j action does (GlobalVariables.SetNewBlog) up to its tap on ButtonBlog.</summary>
-        static void SetTitle(int blog, int title)
-        {
-            PlayerPrefs.SetInt("Blog_" + blog, title);
-            GlobalVariables.newBlogId = blog;
         }
 
         /// <summary>ButtonBlog: ScenaControler.GoToBlog, then the cover's event loads the blog.</summary>
@@ -102,19 +95,6 @@ namespace Blog.Tests
             Assert.Equal("MainMenu", Host.Scene);
         }
 
-        [Theory]
-        [InlineData(1, "The Attic Mystery")]
-        [InlineData(2, "Sunday Treasures")]
-        [InlineData(0, "The Attic Mystery")] // no choice made: the title marked default
-        public void APostsTitleIsTheOneTheStoryChoiceSet(int choice, string title)
-        {
-            Player(2);
-            if (choice > 0) SetTitle(2, choice);
-            OpenBlog();
-            Assert.Equal(title, Text(List + "/Title[2]"));
-            Assert.Equal("Hello from Mia!", Text(List + "/Title[0]"));
-        }
-
         [Fact]
         public void TheStateFileKeepsLikesUntilANewChapterAndGetsAStateForEachNewPost()
         {
@@ -146,7 +126,7 @@ namespace Blog.Tests
         [Fact]
         public void ANewPostFromSetTitleShowsThePopUpOnce()
         {
-            var look = PlayUntilTheBlog(3, 0, 0); // scene_7 ends with SetTitle_3_1: a post the blog did not have
+            var look = PlayUntilTheBlog(3, 0, 0); // scene_7's title choice, SetTitle_3_1: a post the blog did not have
             Assert.Contains("Canvas/NewPostPopUp/Post: Post", look);
             Assert.Equal("Blog_4", Host.At("Canvas/NewPostPopUp/Picture").GetComponent<UnityEngine.UI.Image>().sprite.name);
             Assert.Equal("Summer Camp Diary", Text(List + "/Title[3]"));

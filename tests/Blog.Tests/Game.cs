@@ -1,6 +1,9 @@
 // The tests' host: a fresh save folder for each test, the game started as the Player starts it.
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -11,6 +14,22 @@ namespace Blog.Tests
     public static class Game
     {
         public static string DataDir { get; private set; }
+
+        // The time server (https://www.google.com/) pointed at a local HTTP server, which answers with a Date header:
+        // no test leaves the machine.
+        static readonly HttpListener timeServer = new HttpListener();
+
+        static Game()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            timeServer.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            timeServer.Start();
+            Task.Run(() => { try { while (true) timeServer.GetContext().Response.Close(); } catch (Exception) { } });
+            Environment.SetEnvironmentVariable("BLOG_URL_MAP", "https://www.google.com/=http://127.0.0.1:" + port + "/");
+        }
 
         /// <summary>Starts the game on the scene (scene 0 when null) with a new, empty save folder.</summary>
         public static void Start(string scene = null)

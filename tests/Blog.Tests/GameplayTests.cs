@@ -76,14 +76,11 @@ namespace Blog.Tests
             return null;
         }
 
-        /// <summary>The music on the sources that the mixer snapshots switch between.</summary>
-        static string Music()
-        {
-            var sound = Object.FindObjectOfType<SoundManager>();
-            return string.Join(" ", new[] { sound.oneSnapshotAudio, sound.twoSnapshotAudio }.Where(a => a.enabled).Select(a => a.clip.name));
-        }
+        /// <summary>The sounds that look lists as playing now.</summary>
+        static string Music() { return string.Join(" ", Host.Look().Split('\n').Where(l => l.StartsWith("sound"))); }
 
-        static bool Playing(string effect) { return GameObject.Find("SoundManager/" + effect).GetComponent<AudioSource>().isPlaying; }
+        /// <summary>What the stand-in logged while the action ran: each sound played is there.</summary>
+        static string Log(System.Action action) { return MainMenuTests.Output(action); }
 
         [Fact]
         public void ReadingShowsTypedLinesWithTheSpeakerAndHomeKeepsThePlaceAcrossARestart()
@@ -130,9 +127,8 @@ namespace Blog.Tests
 
             NextUntil("TextBox/Text: Can you show me around the school?");
             Assert.Contains("ChoiceserQuest/Answer1/Text: Sorry, I am late for class.", Next());
-            Host.Click(Talk + "ChoiceserQuest/Answer0");
+            Assert.Contains("Sound: Cheers plays", Log(() => Host.Click(Talk + "ChoiceserQuest/Answer0")));
             Assert.Contains("TextBox/Text: Great! Thank you, Mia!", Seen());
-            Assert.True(Playing("Cheers"));
         }
 
         [Fact]
@@ -199,9 +195,8 @@ namespace Blog.Tests
             Assert.True(GameObject.Find(Talk + "BasketballMoving/Ball").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Fly"));
             NextUntil("Nice catch");
             Assert.Null(GameObject.Find(Talk + "BasketballMoving"));
-            NextUntil("Two stone lions");
+            Assert.Contains("Sound: Owl plays", Log(() => NextUntil("Two stone lions")));
             Assert.NotNull(GameObject.Find("CanvasBack/Panel/Background/Image1/Sentinel2"));
-            Assert.True(Playing("Owl"));
             NextUntil("walks Mia home");
             Assert.Null(GameObject.Find("CanvasBack/Panel/Background/Image1/Sentinel2"));
             Assert.Equal("End", PlayerPrefs.GetString("Finished_2"));
@@ -251,10 +246,9 @@ namespace Blog.Tests
             NextUntil("can I tell you something?");
             NextUntil("what do I do?");
             Next();
-            Host.Click(Talk + "Choiceser/Answer1");
+            Assert.Contains("Sound: Slap plays", Log(() => Host.Click(Talk + "Choiceser/Answer1")));
             Host.Wait(1);
             Assert.Equal(2, GameObject.Find(Talk + "Me_Steven").GetComponent<Animator>().GetInteger("mode"));
-            Assert.True(Playing("Slap"));
             Assert.Contains("The party ends long after midnight.", NextUntil("The party ends"));
             Assert.Equal("End", PlayerPrefs.GetString("Finished_2"));
             Next();
@@ -266,8 +260,7 @@ namespace Blog.Tests
         [Fact]
         public void ThePhoneChatTheClockAndTheBlogTitleChoice()
         {
-            Resume("3", 2, 0, "1", "2");
-            Assert.True(Playing("PhoneSMS"));
+            Assert.Contains("Sound: PhoneSMS plays", Log(() => Resume("3", 2, 0, "1", "2")));
             var messages = GameObject.Find(Talk + "Actor_Chat_Sms/Phone/Messages").transform;
             Assert.Contains("TextBox/Text: Hey Mia, did you sleep well?", Next());
             Assert.Equal("MessageOther(Clone)", messages.GetChild(0).name);
@@ -323,9 +316,11 @@ namespace Blog.Tests
         [Fact]
         public void TheSceneMusicPlaysAndTheEffectsAnActionNamesUnlessTheSoundIsOff()
         {
+            Game.ToMainMenu();
+            Assert.Contains("MainTheme", Music());
             Resume("1", 0, 0);
-            Next();
-            Assert.True(Playing("DoorBell"));
+            Assert.Contains("Sound: DoorBell plays DoorBell", Log(() => Next()));
+            Assert.DoesNotContain("DoorBell", Music());   // a clip that does not loop ends by itself
             Resume("3", 2, 0, "1", "2");
             Assert.Contains("TenseMood", Music());
             Resume("1", 0, 1);
@@ -337,8 +332,8 @@ namespace Blog.Tests
             PlayerPrefs.SetString("choosenLanguage", "_usa");
             PlayerPrefs.Save();
             Reopen("1");
-            Next();
-            Assert.False(Playing("DoorBell"));
+            Assert.Equal("", Music());
+            Assert.DoesNotContain("Sound:", Log(() => Next()));
         }
 
         [Fact]

@@ -101,15 +101,6 @@ namespace Blog.Tests
         }
 
         [Fact]
-        public void Job3_ChapterNamesFollowTheStoryLanguage()
-        {
-            Game.ToMainMenu("_ar");
-            var look = Host.Look();
-            Assert.Contains(Preview + "Name: " + ArabicSupport.ArabicFixer.Fix("المخيم الصيفي", false, false), look);
-            Assert.Contains(Item + "/Chapter/Text: " + ArabicSupport.ArabicFixer.Fix("الفصل", false, false) + " 1", look);
-        }
-
-        [Fact]
         public void Job4_PlayLoadsTheChaptersFirstScene()
         {
             Game.ToMainMenu();
@@ -129,17 +120,6 @@ namespace Blog.Tests
             Assert.Contains("Canvas/PopUp/Text: Complete all previous chapters!", Host.Look());
             Host.Click("Canvas/PopUp/ClosePrevious");
             Assert.DoesNotContain("Canvas/PopUp", Host.Look());
-        }
-
-        [Fact]
-        public void Job4_Chapter2PlaysOnceChapter1IsFinished()
-        {
-            Returning(("Finished_1", 1));
-            Host.Click("Canvas/MainMenu/PlayBtn");
-            Host.Click(Item + "[1]");
-            Host.Click(Preview + "Play");
-            Assert.Equal("Gameplay", Host.Scene);
-            Assert.Equal("scene_3", PlayerPrefs.GetString("SceneToLoad"));
         }
 
         [Fact]

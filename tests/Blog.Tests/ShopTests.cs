@@ -1,8 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -10,31 +7,10 @@ using Xunit;
 namespace Blog.Tests
 {
     // Jobs 12, 13, 14, 15, 23 and 26: shop and coins, chapter unlocks, timers, daily quest and loyalty, share, remove-ads.
-    public class ShopTests : IDisposable
+    public class ShopTests
     {
         const string Scroll = "Canvas/Chapters/Holder_Chapters/ChapterScroll/Scroll/";
         const string Preview = "Canvas/Chapters/ChapterPreview/";
-
-        // The time server (https://www.google.com/) pointed at a local HTTP server, which answers with a Date header.
-        readonly HttpListener server = new HttpListener();
-
-        public ShopTests()
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            server.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            server.Start();
-            Task.Run(() => { try { while (true) server.GetContext().Response.Close(); } catch (Exception) { } });
-            Environment.SetEnvironmentVariable("BLOG_URL_MAP", "https://www.google.com/=http://127.0.0.1:" + port + "/");
-        }
-
-        public void Dispose()
-        {
-            Environment.SetEnvironmentVariable("BLOG_URL_MAP", null);
-            server.Close();
-        }
 
         /// <summary>A returning player (language and name chosen, loyalty award taken) with these saved preferences.</summary>
         static void Returning(params (string key, object value)[] prefs)
@@ -138,7 +114,8 @@ namespace Blog.Tests
             var now = DateTime.Now;
             Returning(("ChapterCount", 5), ("Chapter_1", new DateTime(2010, 1, 1)), ("Chapter_2", new DateTime(2010, 1, 1)),
                 ("Chapter_3", now.AddHours(5)), ("Chapter_4", now.AddDays(1).AddHours(5)), ("Chapter_5", now.AddSeconds(30)));
-            Host.Click("Canvas/MainMenu/PlayBtn");
+            // the free-to-unlock timer starts: its local notification is handed to the Android side
+            Assert.Contains("currentActivity.sendNotification(", MainMenuTests.Output(() => Host.Click("Canvas/MainMenu/PlayBtn")));
             string look = Host.Look();
             Assert.Contains(Scroll + "ButtonEmpty(Clone)/3/Text: 4h", look);
             Assert.Contains(Scroll + "ButtonEmpty(Clone)/4/Text: 1 day(s)", look);

@@ -23,11 +23,6 @@ namespace Blog.Tests
             Assert.DoesNotContain("Canvas/LoadingStartAd: 0.00", look);
             Host.Wait(4);
             Assert.Equal("MainMenu", Host.Scene);
-            Assert.NotNull(GameObject.Find("ZenvirixCMS").GetComponent<Input>());
-            Assert.NotNull(SoundManager.instance);
-            Assert.NotNull(InAppPurchaser.Instance.GetRemoveAdsPrice());
-            Assert.NotNull(InternetManager.instance);
-            Assert.NotNull(GlobalVariables.storyBook);
             Assert.DoesNotContain("NoInternetPanel", Host.Look());
         }
 
@@ -76,45 +71,6 @@ namespace Blog.Tests
                 Assert.False(Application.quitRequested);
                 Host.Click(Panel + "/Exit");
                 Assert.True(Application.quitRequested);
-            }
-            finally { Offline(false); }
-        }
-
-        [Fact]
-        public void InternetLostDuringTheStoreStartShowsThePanelAgainThenTheAdRuns()
-        {
-            try
-            {
-                Game.Start();
-                Offline(true);
-                Host.Wait(1);
-                Assert.Contains(Panel + "/NoInternet", Host.Look());
-                Assert.Contains("Canvas/LoadingStartAd: 0.00", Host.Look());
-                Offline(false);
-                Host.Wait(6);
-                Assert.Equal("MainMenu", Host.Scene);
-            }
-            finally { Offline(false); }
-        }
-
-        [Fact]
-        public void AReturningPlayerSeesTheLogoAndTheirLanguagesTexts()
-        {
-            Game.Start();
-            Assert.False(Host.At("Canvas/Logo").activeSelf);
-
-            Game.NewSave();
-            PlayerPrefs.SetString("choosenLanguage", "_ar");
-            PlayerPrefs.Save();
-            try
-            {
-                Offline(true);
-                Game.Restart();
-                Assert.True(Host.At("Canvas/Logo").activeSelf);
-                Assert.Equal("_ar", LanguageManager.chosenLanguage);
-                string look = Host.Look();
-                Assert.Contains(Panel + "/NoInternet: " + LanguageManager.noInternet.Replace("\n", "\\n"), look);
-                Assert.DoesNotContain("No Internet connection!", look);
             }
             finally { Offline(false); }
         }

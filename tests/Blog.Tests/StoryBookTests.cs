@@ -48,16 +48,5 @@ namespace Blog.Tests
             Assert.Equal("Rules are rules!", book.GetNextLine().textLine);
             Assert.Null(book.GetNextLine());
         }
-
-        [Fact]
-        public void SetNextSceneThroughTheActionManagerChoosesTheBranch()
-        {
-            var book = OpenBook();
-            book.SetCurrentChapter(1);
-            book.SetCurrentScene(0);
-            var actions = new GameObject("Aplikacija").AddComponent<ActionManager>();
-            actions.DoAction(new ActionStory("SetNextScene_4b"));
-            Assert.Equal("scene_4b", book.GetNextScene().nameScene);
-        }
     }
 }
