@@ -163,7 +163,9 @@ namespace Blog
                 PlayerPrefs.SetInt(scrollItemType.ToString() + "_" + this.gameObject.name, 1);
             }
             else
+            {
                 editor.UpdateUnlocks(this);
+            }
         }
 
         public void DeactivateUnlockPanel()
