@@ -403,9 +403,12 @@ namespace UnityEngine
                     var tex = new Texture2D(1, 1) { png = File.ReadAllBytes(file), name = name };
                     asset = type == typeof(Texture2D) || type == typeof(Texture) ? (Object)tex : new Sprite { texture = tex };
                     break;
-                case ".wav": case ".ogg": case ".mp3":
+                case ".wav":
                     var wav = File.ReadAllBytes(file);   // the length from the header's byte rate
                     asset = new AudioClip(name, (wav.Length - 44f) / System.BitConverter.ToInt32(wav, 28));
+                    break;
+                case ".ogg": case ".mp3":
+                    asset = new AudioClip(name);
                     break;
                 default:
                     return null;

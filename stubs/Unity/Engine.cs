@@ -251,9 +251,10 @@ namespace UnityEngine
 
         internal static void EnabledChanged(Behaviour b, bool now)
         {
-            if (b is AudioSource au && b.gameObject.activeInHierarchy) au.Enabled(now);
+            if (Suppressed(b.gameObject) || !b.gameObject.activeInHierarchy) return;
+            (b as AudioSource)?.Enabled(now);
             var mb = b as MonoBehaviour;
-            if (mb == null || Suppressed(b.gameObject) || !b.gameObject.activeInHierarchy) return;
+            if (mb == null) return;
             if (now) Wake(mb);
             else Call(mb, "OnDisable");
         }
