@@ -31,6 +31,18 @@ namespace Blog.Tests
             Environment.SetEnvironmentVariable("BLOG_URL_MAP", "https://www.google.com/=http://127.0.0.1:" + port + "/");
         }
 
+        /// <summary>What the game prints (OpenURL on stdout, Debug.Log on stderr) while the action runs.</summary>
+        public static string Output(Action action)
+        {
+            TextWriter o = Console.Out, e = Console.Error;
+            var w = new StringWriter();
+            Console.SetOut(w);
+            Console.SetError(w);
+            try { action(); }
+            finally { Console.SetOut(o); Console.SetError(e); }
+            return w.ToString();
+        }
+
         /// <summary>Starts the game on the scene (scene 0 when null) with a new, empty save folder.</summary>
         public static void Start(string scene = null)
         {

@@ -79,9 +79,6 @@ namespace Blog.Tests
         /// <summary>The sounds that look lists as playing now.</summary>
         static string Music() { return string.Join(" ", Host.Look().Split('\n').Where(l => l.StartsWith("sound"))); }
 
-        /// <summary>What the stand-in logged while the action ran: each sound played is there.</summary>
-        static string Log(System.Action action) { return MainMenuTests.Output(action); }
-
         [Fact]
         public void ReadingShowsTypedLinesWithTheSpeakerAndHomeKeepsThePlaceAcrossARestart()
         {
@@ -127,7 +124,7 @@ namespace Blog.Tests
 
             NextUntil("TextBox/Text: Can you show me around the school?");
             Assert.Contains("ChoiceserQuest/Answer1/Text: Sorry, I am late for class.", Next());
-            Assert.Contains("Sound: Cheers plays", Log(() => Host.Click(Talk + "ChoiceserQuest/Answer0")));
+            Assert.Contains("Sound: Cheers plays", Game.Output(() => Host.Click(Talk + "ChoiceserQuest/Answer0")));
             Assert.Contains("TextBox/Text: Great! Thank you, Mia!", Seen());
         }
 
@@ -175,7 +172,7 @@ namespace Blog.Tests
             Next();
             Host.Wait(1);
             Assert.Contains("ButtonEmptyEnd/WatchTrailer/TextHolder/Text: TRAILER", Seen());
-            Assert.Contains("OpenURL: https://www.youtube.com/", MainMenuTests.Output(() => Host.Click("Canvas/MainMenu/ButtonEmptyEnd")));
+            Assert.Contains("OpenURL: https://www.youtube.com/", Game.Output(() => Host.Click("Canvas/MainMenu/ButtonEmptyEnd")));
         }
 
         [Fact]
@@ -195,7 +192,7 @@ namespace Blog.Tests
             Assert.True(GameObject.Find(Talk + "BasketballMoving/Ball").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Fly"));
             NextUntil("Nice catch");
             Assert.Null(GameObject.Find(Talk + "BasketballMoving"));
-            Assert.Contains("Sound: Owl plays", Log(() => NextUntil("Two stone lions")));
+            Assert.Contains("Sound: Owl plays", Game.Output(() => NextUntil("Two stone lions")));
             Assert.NotNull(GameObject.Find("CanvasBack/Panel/Background/Image1/Sentinel2"));
             NextUntil("walks Mia home");
             Assert.Null(GameObject.Find("CanvasBack/Panel/Background/Image1/Sentinel2"));
@@ -246,7 +243,7 @@ namespace Blog.Tests
             NextUntil("can I tell you something?");
             NextUntil("what do I do?");
             Next();
-            Assert.Contains("Sound: Slap plays", Log(() => Host.Click(Talk + "Choiceser/Answer1")));
+            Assert.Contains("Sound: Slap plays", Game.Output(() => Host.Click(Talk + "Choiceser/Answer1")));
             Host.Wait(1);
             Assert.Equal(2, GameObject.Find(Talk + "Me_Steven").GetComponent<Animator>().GetInteger("mode"));
             Assert.Contains("The party ends long after midnight.", NextUntil("The party ends"));
@@ -260,7 +257,7 @@ namespace Blog.Tests
         [Fact]
         public void ThePhoneChatTheClockAndTheBlogTitleChoice()
         {
-            Assert.Contains("Sound: PhoneSMS plays", Log(() => Resume("3", 2, 0, "1", "2")));
+            Assert.Contains("Sound: PhoneSMS plays", Game.Output(() => Resume("3", 2, 0, "1", "2")));
             var messages = GameObject.Find(Talk + "Actor_Chat_Sms/Phone/Messages").transform;
             Assert.Contains("TextBox/Text: Hey Mia, did you sleep well?", Next());
             Assert.Equal("MessageOther(Clone)", messages.GetChild(0).name);
@@ -319,7 +316,7 @@ namespace Blog.Tests
             Game.ToMainMenu();
             Assert.Contains("MainTheme", Music());
             Resume("1", 0, 0);
-            Assert.Contains("Sound: DoorBell plays DoorBell", Log(() => Next()));
+            Assert.Contains("Sound: DoorBell plays DoorBell", Game.Output(() => Next()));
             Assert.DoesNotContain("DoorBell", Music());   // a clip that does not loop ends by itself
             Resume("3", 2, 0, "1", "2");
             Assert.Contains("TenseMood", Music());
@@ -333,7 +330,7 @@ namespace Blog.Tests
             PlayerPrefs.Save();
             Reopen("1");
             Assert.Equal("", Music());
-            Assert.DoesNotContain("Sound:", Log(() => Next()));
+            Assert.DoesNotContain("Sound:", Game.Output(() => Next()));
         }
 
         [Fact]

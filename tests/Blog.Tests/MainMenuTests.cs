@@ -1,6 +1,4 @@
 // Jobs 2, 3, 4, 10, 11, 21, 22, 24: the main menu, driven as a user does (Host.Click/Type/Back/Push, Look).
-using System;
-using System.IO;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -11,18 +9,6 @@ namespace Blog.Tests
     {
         const string Item = "Canvas/Chapters/Holder_Chapters/ChapterScroll/Scroll/ButtonEmpty(Clone)";
         const string Preview = "Canvas/Chapters/ChapterPreview/";
-
-        /// <summary>What the game prints (OpenURL on stdout, Debug.Log on stderr) while the action runs.</summary>
-        internal static string Output(Action action)
-        {
-            TextWriter o = Console.Out, e = Console.Error;
-            var w = new StringWriter();
-            Console.SetOut(w);
-            Console.SetError(w);
-            try { action(); }
-            finally { Console.SetOut(o); Console.SetError(e); }
-            return w.ToString();
-        }
 
         /// <summary>A returning player (language and name chosen before) with these saved preferences, in the main menu.</summary>
         static void Returning(params (string key, int value)[] prefs)
@@ -66,7 +52,7 @@ namespace Blog.Tests
             Game.Start();
             Host.Wait(5);
             Host.Click("Canvas/StartLanguage/Holder/_usa");
-            var log = Output(() => Host.Click("Canvas/InsertName/ButtonOK"));
+            var log = Game.Output(() => Host.Click("Canvas/InsertName/ButtonOK"));
             Assert.Contains("Invalid Format - prazan string", log);
             Assert.Equal("Player", PlayerPrefs.GetString("myname"));
         }
@@ -96,7 +82,7 @@ namespace Blog.Tests
             Assert.Contains("button " + Preview + "Coins", look);
             Assert.DoesNotContain("button " + Preview + "Play", look);
 
-            var output = Output(() => Host.Click(Item + "[6]"));
+            var output = Game.Output(() => Host.Click(Item + "[6]"));
             Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.example.teenstory", output);
         }
 
@@ -152,7 +138,7 @@ namespace Blog.Tests
             Assert.Equal("Mia", PlayerPrefs.GetString("myname"));
 
             Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.blog.love.story",
-                Output(() => Host.Click("Canvas/Options/Rate")));
+                Game.Output(() => Host.Click("Canvas/Options/Rate")));
         }
 
         [Fact]
@@ -165,7 +151,7 @@ namespace Blog.Tests
             var look = Host.Look();
             Assert.Contains("Canvas/Privacy/Link/Text: https://www.example.com/privacy", look);
             Assert.Contains("Canvas/Privacy/Email/Text: privacy@example.com", look);
-            var output = Output(() => { Host.Click("Canvas/Privacy/Link"); Host.Click("Canvas/Privacy/Email"); });
+            var output = Game.Output(() => { Host.Click("Canvas/Privacy/Link"); Host.Click("Canvas/Privacy/Email"); });
             Assert.Contains("OpenURL: https://www.example.com/privacy", output);
             Assert.Contains("OpenURL: mailto:privacy@example.com", output);
             Host.Click("Canvas/Privacy/Close");
@@ -184,7 +170,7 @@ namespace Blog.Tests
             Assert.DoesNotContain("Canvas/Options/FAQ/", Host.Look());
             Host.Back();
             Assert.DoesNotContain("Canvas/Options", Host.Look());
-            Assert.Contains("startAction(Exit)", Output(() => Host.Back()));
+            Assert.Contains("startAction(Exit)", Game.Output(() => Host.Back()));
             Assert.Equal("MainMenu", Host.Scene);
         }
 

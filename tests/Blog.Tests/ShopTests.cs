@@ -115,7 +115,7 @@ namespace Blog.Tests
             Returning(("ChapterCount", 5), ("Chapter_1", new DateTime(2010, 1, 1)), ("Chapter_2", new DateTime(2010, 1, 1)),
                 ("Chapter_3", now.AddHours(5)), ("Chapter_4", now.AddDays(1).AddHours(5)), ("Chapter_5", now.AddSeconds(30)));
             // the free-to-unlock timer starts: its local notification is handed to the Android side
-            Assert.Contains("currentActivity.sendNotification(", MainMenuTests.Output(() => Host.Click("Canvas/MainMenu/PlayBtn")));
+            Assert.Contains("currentActivity.sendNotification(", Game.Output(() => Host.Click("Canvas/MainMenu/PlayBtn")));
             string look = Host.Look();
             Assert.Contains(Scroll + "ButtonEmpty(Clone)/3/Text: 4h", look);
             Assert.Contains(Scroll + "ButtonEmpty(Clone)/4/Text: 1 day(s)", look);
@@ -177,17 +177,13 @@ namespace Blog.Tests
             Assert.DoesNotContain("CrossPromo", look);
             Assert.DoesNotContain("button Canvas/MainMenu/RemoveAds", look);
 
-            var log = new StringWriter();
-            var stderr = Console.Error;
-            Console.SetError(log);
-            try
+            var log = Game.Output(() =>
             {
                 Game.Restart();
                 for (int n = 0; n < 30 && Host.Scene != "MainMenu"; n++) Host.Wait(1);
-            }
-            finally { Console.SetError(stderr); }
+            });
             Assert.Equal(1, PlayerPrefs.GetInt("RemoveAds"));
-            Assert.DoesNotContain("startAd(", log.ToString());
+            Assert.DoesNotContain("startAd(", log);
             Host.Click("Canvas/MainMenu/PlayBtn");
             look = Host.Look();
             Assert.DoesNotContain("Teen Story", look);
