@@ -76,6 +76,9 @@ namespace Blog.Tests
             return null;
         }
 
+        /// <summary>A story action, run as a later line's action="..." runs it.</summary>
+        static void Act(string action) { GameObject.Find("Aplikacija").GetComponent<ActionManager>().DoAction(new ActionStory(action)); }
+
         /// <summary>The sounds that look lists as playing now.</summary>
         static string Music() { return string.Join(" ", Host.Look().Split('\n').Where(l => l.StartsWith("sound"))); }
 
@@ -192,10 +195,14 @@ namespace Blog.Tests
             Assert.True(GameObject.Find(Talk + "BasketballMoving/Ball").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Fly"));
             NextUntil("Nice catch");
             Assert.Null(GameObject.Find(Talk + "BasketballMoving"));
+            Act("BallSetActive_On");
+            Assert.NotNull(GameObject.Find(Talk + "BasketballMoving"));
             Assert.Contains("Sound: Owl plays", Game.Output(() => NextUntil("Two stone lions")));
             Assert.NotNull(GameObject.Find("CanvasBack/Panel/Background/Image1/Sentinel2"));
             NextUntil("walks Mia home");
             Assert.Null(GameObject.Find("CanvasBack/Panel/Background/Image1/Sentinel2"));
+            Act("Sentinel_On");
+            Assert.NotNull(GameObject.Find("CanvasBack/Panel/Background/Image1/Sentinel2"));
             Assert.Equal("End", PlayerPrefs.GetString("Finished_2"));
         }
 
@@ -240,7 +247,12 @@ namespace Blog.Tests
             NextUntil("who do I spend the evening with?");
             Next();
             Host.Click(Talk + "Choiceser/Answer0");
+            GameObject.Find(Talk + "Flower_Steven").SetActive(false);   // hidden until their actions show them
+            GameObject.Find(Talk + "Me_Steven").SetActive(false);
+            NextUntil("They are beautiful!");
+            Assert.NotNull(GameObject.Find(Talk + "Flower_Steven"));
             NextUntil("can I tell you something?");
+            Assert.NotNull(GameObject.Find(Talk + "Me_Steven"));
             NextUntil("what do I do?");
             Next();
             Assert.Contains("Sound: Slap plays", Game.Output(() => Host.Click(Talk + "Choiceser/Answer1")));
@@ -265,6 +277,8 @@ namespace Blog.Tests
             Assert.Equal("MessageMe(Clone)", messages.GetChild(1).name);
             Assert.Contains("On my way!", NextUntil("On my way!"));
             Assert.Null(GameObject.Find(Talk + "ActorHolder/ShowItem_Phone"));
+            Act("ShowItem_Phone_On");
+            Assert.NotNull(GameObject.Find(Talk + "ActorHolder/ShowItem_Phone"));
             Assert.Equal(0, PlayerPrefs.GetInt("hasAddedClothes"));
             NextUntil("10:30. Mia arrives");
             Assert.Equal(180f, GameObject.Find(Talk + "Actor_Narator_Clock/HolderTexBox/Image/Shadow/Clock/velika").transform.localEulerAngles.z);
@@ -281,6 +295,7 @@ namespace Blog.Tests
         {
             Resume("3", 2, 1, "1", "2");
             Assert.Contains("That night, Mia has a strange dream...", Seen());
+            GameObject.Find("Canvas/Panel/Moment").SetActive(false);   // hidden until MomentAnimation shows it
             NextUntil("A memory appears");
             Host.Wait(1);
             Assert.NotNull(GameObject.Find("Canvas/Panel/Moment/Holder/Moment_1(Clone)"));

@@ -684,7 +684,7 @@ namespace Blog
             switch (animMode)
             {
                 case "Move":
-                    GameObject.Find("Canvas/Panel/Talk/Me_" + actor).SetActive(true);
+                    GameObject.Find("Canvas/Panel/Talk").transform.Find("Me_" + actor).gameObject.SetActive(true);
                     GameObject.Find("Canvas/Panel/Talk/Me_" + actor).transform.SetAsLastSibling();
                     break;
 
@@ -748,7 +748,7 @@ namespace Blog
 
         public void FlowerAnimation()
         {
-            GameObject.Find("Canvas/Panel/Talk/Flower_" + actor).SetActive(true);
+            GameObject.Find("Canvas/Panel/Talk").transform.Find("Flower_" + actor).gameObject.SetActive(true);
             GameObject.Find("Canvas/Panel/Talk/Flower_" + actor).transform.SetAsLastSibling();
         }
 

@@ -330,10 +330,10 @@ namespace Blog
         }
         public void ShowChapterName()
         {
-            GameObject gObChapterProlog = GameObject.Find("Canvas/Panel/Talk/PrologHolder/BackgroundProlog");
+            GameObject gObChapterProlog = GameObject.Find("Canvas/Panel/Talk/PrologHolder").transform.Find("BackgroundProlog").gameObject;
             gObChapterProlog.SetActive(true);
 
-            var chapterName = GameObject.Find("Canvas/Panel/Talk/ChapterName");
+            var chapterName = GameObject.Find("Canvas/Panel/Talk").transform.Find("ChapterName").gameObject;
             chapterName.SetActive(true);
             chapterName.transform.Find("Holder/Text").GetComponent<TextMeshProUGUI>().text
                 = GlobalVariables.storyBook.GetCurrentChapter().dicNameLanguages[GeneralGlobalVariables.strMyLanguage];
@@ -349,38 +349,38 @@ namespace Blog
         }
         public void BallSetActive(string active)
         {
-            GameObject.Find("Canvas/Panel/Talk/BasketballMoving").SetActive(active == "On" ? true : false);
+            GameObject.Find("Canvas/Panel/Talk").transform.Find("BasketballMoving").gameObject.SetActive(active == "On" ? true : false);
         }
 
         public void PaperAnimation()
         {
-            var photo = GameObject.Find("Canvas/Panel/Talk/PaperFlaying");
+            var photo = GameObject.Find("Canvas/Panel/Talk").transform.Find("PaperFlaying").gameObject;
             photo.SetActive(true);
         }
         public void PhotoAnimation()
         {
-            var photo = GameObject.Find("Canvas/Panel/Talk/FoundPhoto");
+            var photo = GameObject.Find("Canvas/Panel/Talk").transform.Find("FoundPhoto").gameObject;
             photo.SetActive(true);
         }
         public void FoundItem()
         {
-            var photo = GameObject.Find("Canvas/Panel/Talk/FoundItem");
+            var photo = GameObject.Find("Canvas/Panel/Talk").transform.Find("FoundItem").gameObject;
             photo.SetActive(true);
         }
         public void FoundItem2()
         {
-            var photo = GameObject.Find("Canvas/Panel/Talk/FoundItem2");
+            var photo = GameObject.Find("Canvas/Panel/Talk").transform.Find("FoundItem2").gameObject;
             photo.SetActive(true);
         }
 
         public void UnconsciousAnimation()
         {
-            var photo = GameObject.Find("Canvas/Panel/Talk/Unconscious");
+            var photo = GameObject.Find("Canvas/Panel/Talk").transform.Find("Unconscious").gameObject;
             photo.SetActive(true);
         }
         public void MomentAnimation()
         {
-            GameObject momentHolder = GameObject.Find("Moment");
+            GameObject momentHolder = MomentHolder.instance.gameObject;
             momentHolder.SetActive(true);
         }
         public void MomentAnimationStay(string active)
@@ -389,7 +389,7 @@ namespace Blog
         }
         public void MomentAnimationShare()
         {
-            var photo = GameObject.Find("Canvas/Panel/Talk/MomentShare");
+            var photo = GameObject.Find("Canvas/Panel/Talk").transform.Find("MomentShare").gameObject;
             photo.SetActive(true);
         }
 
@@ -412,19 +412,19 @@ namespace Blog
         public void MiniGame(string animalName)
         {
             MiniGameInScene.animalName = animalName;
-            var photo = GameObject.Find("Canvas/Panel/Talk/MiniGame");
+            var photo = GameObject.Find("Canvas/Panel/Talk").transform.Find("MiniGame").gameObject;
             photo.SetActive(true);
         }
         public void Sentinel(string active)
         {
-            GameObject sentinelFather = GameObject.Find("CanvasBack/Panel/Background/Image1/Sentinel1");
+            GameObject sentinelFather = GameObject.Find("CanvasBack/Panel/Background/Image1").transform.Find("Sentinel1").gameObject;
             sentinelFather.SetActive(active == "On" ? true : false);
-            sentinelFather = GameObject.Find("CanvasBack/Panel/Background/Image1/Sentinel2");
+            sentinelFather = GameObject.Find("CanvasBack/Panel/Background/Image1").transform.Find("Sentinel2").gameObject;
             sentinelFather.SetActive(active == "On" ? true : false);
         }
         public void ShowItem(string itemToShow, string active)
         {
-            GameObject obItemToShow = GameObject.Find("Canvas/Panel/Talk/ActorHolder/ShowItem_"+ itemToShow);
+            GameObject obItemToShow = GameObject.Find("Canvas/Panel/Talk/ActorHolder").transform.Find("ShowItem_"+ itemToShow).gameObject;
             obItemToShow.SetActive(active == "On" ? true : false);
         }
     }
