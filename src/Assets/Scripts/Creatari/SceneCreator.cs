@@ -36,6 +36,7 @@ public class SceneCreator : MonoBehaviour
         if (instance != null)
         {
             Destroy(this);
+            return;
         }
         instance = this;
     }
@@ -70,6 +71,7 @@ public class SceneCreator : MonoBehaviour
             {
                 sceneIndexes = new Dictionary<string, int>();
             }
+            sceneIndexes.Clear();
 
             for (int i = 0; i < allScenes[currentChapter].scenes.Count; i++)
             {
@@ -85,7 +87,10 @@ public class SceneCreator : MonoBehaviour
             }
 
             int index = -1;
-            sceneIndexes.TryGetValue(sceneName, out index);
+            if (!sceneIndexes.TryGetValue(sceneName, out index))
+            {
+                index = -1;
+            }
 
 
             yield return new WaitForSeconds(0.1f);
@@ -219,6 +224,10 @@ public class SceneCreator : MonoBehaviour
 
         if (scene.hasVideo)
         {
+            if (vpReference != null)
+            {
+                Destroy(vpReference);
+            }
             vpReference = Instantiate(videoPlayer);
             momentHolderScript.videoPlayer = vpReference.GetComponent<VideoPlayer>();
             momentHolderScript.videoPlayer.enabled = true;
