@@ -292,7 +292,7 @@ namespace Blog
                         strNewLine += Environment.NewLine;
                         sumOfLetter = tempWord.Length + 1;
                     }
-                    strNewLine += (i == words.Length) ? tempWord : tempWord + " ";
+                    strNewLine += (i == words.Length - 1) ? tempWord : tempWord + " ";
                 }
             }
             else

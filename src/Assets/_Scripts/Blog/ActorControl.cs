@@ -604,9 +604,11 @@ namespace Blog
 
 			SetHair(GlobalVariables.GetAvatartHairType());
 			SetHairColor(GlobalVariables.GetAvatartHairColor());
+			SetHairColor2(GlobalVariables.GetAvatartHairColor2());
 			SetEyeColor(GlobalVariables.GetAvatartEyeColor().col);
 			SetEyeColor2(GlobalVariables.GetAvatarEyeColor2().col);
 			SetSkinColor(GlobalVariables.GetAvatartSkinColor().col);	
+			SetLipsColor(GlobalVariables.GetAvatartLipsColor().col);
 			SetClothes(GlobalVariables.GetAvatartClothesType().idClothes);
 			SetAccessories(GlobalVariables.GetAvatartHairAccessories());
 			SetEyebrowColor(GlobalVariables.GetAvatarEyebrowColor().col);

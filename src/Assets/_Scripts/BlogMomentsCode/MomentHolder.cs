@@ -225,7 +225,7 @@ namespace Blog
         IEnumerator VideoEndedCheck()
         {
             yield return new WaitForSeconds(3);
-            while (videoPlayer.frame != (long)videoPlayer.frameCount)
+            while (videoPlayer.frame < (long)videoPlayer.frameCount - 1)
             {
                 yield return null;
             }
