@@ -17,7 +17,7 @@ while ((line = Console.ReadLine()) != null)
         case "look": Console.Write(Host.Look()); break;
         case "click" when parts.Length > 1: Report(Host.Click(line.Trim().Substring(6))); break;
         case "type" when parts.Length > 1: Report(Host.Type(parts[1], parts.Length > 2 ? parts[2] : "")); break;
-        case "wait" when parts.Length > 1: Host.Wait(float.Parse(parts[1], CultureInfo.InvariantCulture)); Console.WriteLine("scene " + Host.Scene); break;
+        case "wait" when parts.Length > 1 && float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds): Host.Wait(seconds); Console.WriteLine("scene " + Host.Scene); break;
         case "back": Host.Back(); Console.WriteLine("scene " + Host.Scene); break;
         case "push" when parts.Length > 2: Host.Push(parts[1], parts[2]); Console.WriteLine("pushed " + parts[1] + " " + parts[2]); break;
         case "quit": return;

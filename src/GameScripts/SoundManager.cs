@@ -1223,7 +1223,7 @@ public class SoundManager : MonoBehaviour
 	/// <param name="childSource"></param>
 	public static void StopOnObject(GameObject childSource)
 	{
-		if(childSource.GetComponent<AudioSource>() != null && soundOn)
+		if(childSource.GetComponent<AudioSource>() != null)
 		{
 			childSource.GetComponent<AudioSource>().Stop();
 		}

@@ -361,6 +361,11 @@ public class LanguageManager : MonoBehaviour
 				post = ArabicFixer.Fix(post, false, false);
 				classic = ArabicFixer.Fix(classic, false, false);
 				ombre = ArabicFixer.Fix(ombre, false, false);
+				adsQuestion = ArabicFixer.Fix(adsQuestion, false, false);
+				yesContinue = ArabicFixer.Fix(yesContinue, false, false);
+				noExit = ArabicFixer.Fix(noExit, false, false);
+				noInternet = ArabicFixer.Fix(noInternet, false, false);
+				exit = ArabicFixer.Fix(exit, false, false);
 				shop = ArabicFixer.Fix(shop, false, false);
 				bestBuy = ArabicFixer.Fix(bestBuy, false, false);
 				inApp1Title = ArabicFixer.Fix(inApp1Title, false, false);

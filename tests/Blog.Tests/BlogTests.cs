@@ -124,6 +124,15 @@ namespace Blog.Tests
         }
 
         [Fact]
+        public void APostWithCommentsAndNoLikesOpensWithItsComments()
+        {
+            Player(0, "<Blogs><blog><likes>0</likes><comments>3</comments><notif>0</notif><date>1.1.2020</date></blog></Blogs>");
+            OpenBlog();
+            Host.Click(List + "[0]");
+            Assert.Contains("Comment(Clone)/Content: Cute outfit!", Host.Look());
+        }
+
+        [Fact]
         public void ANewPostFromSetTitleShowsThePopUpOnce()
         {
             var look = PlayUntilTheBlog(3, 0, 0); // scene_7's title choice, SetTitle_3_1: a post the blog did not have

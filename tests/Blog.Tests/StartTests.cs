@@ -49,6 +49,20 @@ namespace Blog.Tests
         }
 
         [Fact]
+        public void Job1_ThePlayerAnswersAWaitWithoutANumberWithItsCommands()
+        {
+            Game.NewSave();
+            Environment.SetEnvironmentVariable("BLOG_DATA_DIR", Game.DataDir);
+            Console.SetIn(new System.IO.StringReader("wait x\nquit\n"));
+            try
+            {
+                var main = System.Reflection.Assembly.Load("Player").EntryPoint;
+                Assert.Contains("commands: look", Game.Output(() => main.Invoke(null, new object[] { new string[0] })));
+            }
+            finally { Environment.SetEnvironmentVariable("BLOG_DATA_DIR", null); }
+        }
+
+        [Fact]
         public void Job25_ThePanelsTextsAnUnpaidRemoveAdsAndExitQuits()
         {
             try
@@ -71,6 +85,21 @@ namespace Blog.Tests
                 Assert.False(Application.quitRequested);
                 Host.Click(Panel + "/Exit");
                 Assert.True(Application.quitRequested);
+            }
+            finally { Offline(false); }
+        }
+
+        [Fact]
+        public void Job25_InArabicTheNoInternetPanelsTextsAreShaped()
+        {
+            try
+            {
+                Offline(true);
+                Game.NewSave();
+                PlayerPrefs.SetString("choosenLanguage", "_ar");
+                PlayerPrefs.Save();
+                Game.Restart();
+                Assert.Contains(Panel + "/Exit/Text: " + ArabicSupport.ArabicFixer.Fix("الخروج من التطبيق", false, false), Host.Look());
             }
             finally { Offline(false); }
         }

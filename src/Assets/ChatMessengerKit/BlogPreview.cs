@@ -30,7 +30,7 @@ namespace Blog
                         Destroy(child.gameObject);
                     }
                 }
-                if(int.Parse(likes.text)>0)
+                if(int.Parse(opened.commCount.text)>0)
                 foreach (var comm in opened.comms)
                 {
                     var go = Instantiate(commPrefab, commContent.transform);

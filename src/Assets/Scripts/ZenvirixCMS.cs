@@ -638,7 +638,7 @@ public class ZenvirixCMS : MonoBehaviour
     public void GetValueFromServerWithValues(int option_ID, int field_ID)
     {
         statusText = "Kliknut je GetValueFromServer sa optionID-jem: " +
-            this.optionID.ToString() + " , i fieldID-jem: " + this.fieldID.ToString();
+            option_ID.ToString() + " , i fieldID-jem: " + field_ID.ToString();
         try
         {
             using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
