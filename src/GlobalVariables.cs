@@ -909,8 +909,8 @@ namespace Blog
                     {
                         break;
                     }
+                    resultStr = resultStr + resultStr[0];
                     resultStr = resultStr.Remove(0, 1);
-                    resultStr = resultStr + ".";
                 }
             }
         }

@@ -326,7 +326,7 @@ public class SoundManager : MonoBehaviour
                 PlaySafe();
                 break;
             case "Waves":
-                PlaySeaWaves();
+                PlayOnObject(waves);
                 break;
             case "WomenShoe1":
                 PlayWomenShoe1();
@@ -664,7 +664,7 @@ public class SoundManager : MonoBehaviour
                 StopSafe();
                 break;
             case "Waves":
-                StopSeaWaves();
+                StopOnObject(waves);
                 break;
             case "WomenShoe1":
                 StopWomenShoe1();

@@ -397,11 +397,11 @@ public class LanguageManager : MonoBehaviour
 	public TMP_FontAsset GetFont(TMP_FontAsset myFont)
 	{
 		TMP_FontAsset result = myFont;
-		if (badLanguages.Contains(chosenLanguage))
+		if (chosenLanguage != "" && badLanguages.Contains(chosenLanguage))
 		{
 			result = fallBackFont;
 		}
-		else if (badLanguages2.Contains(chosenLanguage))
+		else if (chosenLanguage != "" && badLanguages2.Contains(chosenLanguage))
 		{
 			result = koreanFont;
 		}

@@ -117,7 +117,7 @@ namespace Blog.Tests
             OpenBlog();
             var states = States();
             Assert.Equal(4, states.Length);
-            Assert.Equal(System.DateTime.Now.Date.ToString(), states[3].Element("date").Value);
+            Assert.Equal(System.DateTime.Now.ToString("d.M.yyyy"), states[3].Element("date").Value);
             Assert.NotEqual("10", states[0].Element("likes").Value); // a new chapter: new likes for every post
             Assert.Equal(states[3].Element("likes").Value, Text(List + "/Likes[3]"));
             Assert.False(Host.At("Canvas/NewPostPopUp").activeSelf); // no SetTitle: no popup

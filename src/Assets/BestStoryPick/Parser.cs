@@ -415,7 +415,7 @@ namespace Blog{
 		                          new XElement("likes",0),
 		                          new XElement("comments",0),
 		                         new XElement("notif",0),
-					             new XElement ("date", DateTime.Now.Date.ToString())
+					             new XElement ("date", DateTime.Now.ToString("d.M.yyyy"))
 					);
 					Blogs.Add(blog);
 					using (XmlTextWriter writer = new XmlTextWriter (Application.persistentDataPath+"/BlogState.xml", new UTF8Encoding (false))) {

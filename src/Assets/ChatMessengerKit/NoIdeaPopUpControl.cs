@@ -10,7 +10,7 @@ public class NoIdeaPopUpControl : MonoBehaviour
     }
     private void OnDisable()
     {
-        StopCoroutine(Deaktiviraj());
+        StopAllCoroutines();
     }
     public IEnumerator Deaktiviraj()
     {

@@ -26,6 +26,7 @@ public class AplicationOptionController : MonoBehaviour
     void Start()
     {
         SetStartSound();
+        SetStartVibrate();
         SetStartLanguage();
     }
 
