@@ -15,6 +15,15 @@ namespace Blog.Tests
         /// <summary>A returning player (language and name chosen, loyalty award taken) with these saved preferences.</summary>
         static void Returning(params (string key, object value)[] prefs)
         {
+            Saved(prefs);
+            Game.Restart();
+            for (int n = 0; n < 30 && Host.Scene != "MainMenu"; n++) Host.Wait(1);
+            Host.Wait(1);
+        }
+
+        /// <summary>The save of a returning player with these preferences, before the game starts.</summary>
+        static void Saved(params (string key, object value)[] prefs)
+        {
             Game.NewSave();
             PlayerPrefs.SetString("choosenLanguage", "_usa");
             PlayerPrefs.SetString("myname", "Ana");
@@ -26,12 +35,16 @@ namespace Blog.Tests
                 else PlayerPrefs.SetString(key, value.ToString());
             }
             PlayerPrefs.Save();
-            Game.Restart();
-            for (int n = 0; n < 30 && Host.Scene != "MainMenu"; n++) Host.Wait(1);
-            Host.Wait(1);
         }
 
         static string Chapter(int index) { return Scroll + "ButtonEmpty(Clone)[" + index + "]"; }
+
+        /// <summary>The weekly dates of chapters 3 and 4 from now, and chapter 5's a few seconds on.</summary>
+        static (string, object)[] Dates(DateTime now, int chapter5Seconds)
+        {
+            return new (string, object)[] { ("ChapterCount", 5), ("Chapter_1", new DateTime(2010, 1, 1)), ("Chapter_2", new DateTime(2010, 1, 1)),
+                ("Chapter_3", now.AddHours(5)), ("Chapter_4", now.AddDays(1).AddHours(5)), ("Chapter_5", now.AddSeconds(chapter5Seconds)) };
+        }
 
         [Fact]
         public void Job12_TheShopShowsCoinsAndPricesAndAnUnpaidBuyGrantsNothing()
@@ -111,9 +124,7 @@ namespace Blog.Tests
         [Fact]
         public void Job14_LockedChaptersCountDownFromTheServerDateAndOpenWhenTheTimeIsUp()
         {
-            var now = DateTime.Now;
-            Returning(("ChapterCount", 5), ("Chapter_1", new DateTime(2010, 1, 1)), ("Chapter_2", new DateTime(2010, 1, 1)),
-                ("Chapter_3", now.AddHours(5)), ("Chapter_4", now.AddDays(1).AddHours(5)), ("Chapter_5", now.AddSeconds(30)));
+            Returning(Dates(DateTime.Now, 30));
             // the free-to-unlock timer starts: its local notification is handed to the Android side
             Assert.Contains("currentActivity.sendNotification(", Game.Output(() => Host.Click("Canvas/MainMenu/PlayBtn")));
             string look = Host.Look();
@@ -127,6 +138,43 @@ namespace Blog.Tests
             Host.Wait(30);
             Assert.Equal(GlobalEnum.ChapterStatus.Unlock, GlobalVariables.storyBook.listChapter[4].state);
             Assert.Contains("button " + Preview + "Play", Host.Look());
+        }
+
+        [Fact]
+        public void Job14_APreviewCountdownThatEndsAfterAnotherChapterIsShownLeavesThatChapterAsItIs()
+        {
+            Returning(Dates(DateTime.Now, 5));
+            Host.Click("Canvas/MainMenu/PlayBtn");
+            Host.Click(Chapter(4));
+            Host.Click(Chapter(5));
+            Host.Wait(6);
+            Assert.Equal(GlobalEnum.ChapterStatus.End, GlobalVariables.storyBook.listChapter[5].state);
+            Assert.DoesNotContain("button " + Preview + "Play", Host.Look());
+        }
+
+        [Fact]
+        public void Job14_ACounterStartedAfterTheServerTimeIsLostWaitsForIt()
+        {
+            // the time server answers the menu's first fetch only: the refetch five seconds on copies an unset time
+            Saved();
+            string server = Environment.GetEnvironmentVariable("BLOG_URL_MAP");
+            Action<bool> answers = on => Environment.SetEnvironmentVariable("BLOG_URL_MAP", on ? server : "https://www.google.com/=http://127.0.0.1:1/");
+            try
+            {
+                answers(false);
+                Game.Restart();
+                for (int n = 0; n < 900 && Host.Scene != "MainMenu"; n++) Host.Wait(Engine.FrameStep);
+                answers(true);
+                Host.Wait(Engine.FrameStep);
+                answers(false);
+                Host.Wait(6);
+                Host.Click("Canvas/MainMenu/PlayBtn");
+                Assert.Contains("button " + Chapter(4), Host.Look());
+                answers(true);
+                Host.Wait(11);
+                Assert.Contains(Scroll + "ButtonEmpty(Clone)/3/Text: 6 day(s)", Host.Look());
+            }
+            finally { answers(true); }
         }
 
         [Fact]

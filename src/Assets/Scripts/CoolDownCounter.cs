@@ -68,7 +68,9 @@ namespace Blog
             while (time.Year < 2000)
             {
                 time = GameObject.Find("Canvas").GetComponent<CooldownChecker>().serverTime;
+                yield return null;
             }
+            Refresh();
 
             yield return new WaitForSeconds(.5f); //sacekaj da se ucita svakako tako da se u counteru slede svi obradjeni podaci
             Debug.Log("Serversko vreme: " + time);

@@ -78,7 +78,7 @@ namespace Blog
                 string response;
                 asyncOperation.webRequest.GetResponseHeaders().TryGetValue("date", out response);
                 serverTime = DateTime.ParseExact(response, "ddd, dd MMM yyyy HH:mm:ss 'GMT'", System.Globalization.CultureInfo.InvariantCulture.DateTimeFormat, System.Globalization.DateTimeStyles.AssumeUniversal);
-                TimeLoadedEvent();
+                ChapterPreview.instance.timeset = true;
 
                 // timer start
                 if (!PlayerPrefs.HasKey("ChapterCount"))
@@ -131,6 +131,7 @@ namespace Blog
                         }
                     }
                 }//timer end
+                TimeLoadedEvent();
 
                     //provera za nove kvestove{
                     //ako je serverTime pocetnog dana manji od datuma postavljenog u kvestu &&  novog dana, pribavi novi kvest, inace postoji tekuci kvest 

@@ -64,6 +64,7 @@ namespace Blog
             if(instance != null)
             {
                 Destroy(this);
+                return;
             }
             instance = this;
 
@@ -120,6 +121,7 @@ namespace Blog
             {
                 data = chapter;
                 scriptReference = script;
+                gameObject.GetComponent<CooldownCheckerPreview>().StopAllCoroutines();
 
                 if (data != null)
                 {
