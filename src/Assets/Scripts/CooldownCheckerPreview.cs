@@ -69,7 +69,7 @@ namespace Blog
                 }
                 else
                 {
-                    if (ChapterPreview.instance.timeset && (ChapterPreview.instance.chapterToUnlock).name != "2")
+                    if (ChapterPreview.instance.timeset && ChapterPreview.instance.chapterToUnlock != null && (ChapterPreview.instance.chapterToUnlock).name != "2")
                     {
                         ChapterPreview.instance.RemoveLock();
                     }

@@ -645,7 +645,7 @@ namespace Blog
         public void SetChapterUnlock(StoryChapter data)
         {
             int index = this.listChapter.IndexOf(data);
-            if (index > 0)
+            if (index >= 0)
             {
                 SetChapterUnlockAtIndex(index);
             }
