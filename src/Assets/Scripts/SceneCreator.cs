@@ -134,19 +134,19 @@ public class SceneCreator : MonoBehaviour
 
         List<GameObject> objToDestroy = new List<GameObject>();
 
-        bool isNew;
+        bool found;
         for (int i = 0; i < actorHolder.childCount; i++)
         {
-            isNew = false;
+            found = false;
             for (int j = 0; j < scene.actors.Count; j++)
             {
                 if (actorHolder.GetChild(i).GetChild(0).name.CompareTo(scene.actors[j].GetActor().name) == 0)
                 {
-                    isNew = true;
+                    found = true;
                 }
             }
 
-            if (!isNew)
+            if (!found)
             {
                 //DESTROY
                 objToDestroy.Add(actorHolder.GetChild(i).gameObject);
@@ -163,16 +163,16 @@ public class SceneCreator : MonoBehaviour
 
         for (int i = 0; i < scene.actors.Count; i++)
         {
-            isNew = false;
+            found = false;
             for (int j = 0; j < actorHolder.childCount; j++)
             {
                 if (actorHolder.GetChild(j).GetChild(0).name.CompareTo(scene.actors[i].GetActor().name) == 0)
                 {
-                    isNew = true;
+                    found = true;
                 }
             }
 
-            if (!isNew)
+            if (!found)
             {
                 newActor = Instantiate(emptyGameObject, actorHolder, false);
                 newActor.name = scene.actors[i].name;
@@ -201,7 +201,7 @@ public class SceneCreator : MonoBehaviour
             momentHolderScript.moment = new GameObject[scene.selectedMoments.Count];
             momentHolderScript.momentIsDream = new bool[scene.selectedMoments.Count];
 
-            bool stopped = false;
+            bool usesRenderTexture = false;
             for (int i = 0; i < scene.selectedMoments.Count; i++)
             {
                 
@@ -212,11 +212,11 @@ public class SceneCreator : MonoBehaviour
                     if (momentHolderScript.hasRenderTexture || scene.selectedMoments[i].hasGlitch)
                     {
                         momentHolderScript.hasRenderTexture = true;
-                        stopped = true;
+                        usesRenderTexture = true;
                     }
               
             }
-            if (!stopped)
+            if (!usesRenderTexture)
             {
                 momentHolderScript.hasRenderTexture = false;
             }
@@ -284,19 +284,19 @@ public class SceneCreator : MonoBehaviour
     {
         List<GameObject> objToDestroy = new List<GameObject>();
 
-        bool isNew;
+        bool found;
         for (int i = 0; i < canvasActorHolder.childCount; i++)
         {
-            isNew = false;
+            found = false;
             for (int j = 0; j < scene.selectedCanvasActors.Count; j++)
             {
                 if (canvasActorHolder.GetChild(i).name.CompareTo(allScenes[currentChapter].canvasActors.objects[scene.selectedCanvasActors[j]].name) == 0)
                 {
-                    isNew = true;
+                    found = true;
                 }
             }
 
-            if (!isNew)
+            if (!found)
             {
                 //DESTROY
                 objToDestroy.Add(canvasActorHolder.GetChild(i).gameObject);
@@ -313,16 +313,16 @@ public class SceneCreator : MonoBehaviour
 
         for (int i = 0; i < scene.selectedCanvasActors.Count; i++)
         {
-            isNew = false;
+            found = false;
             for (int j = 0; j < canvasActorHolder.childCount; j++)
             {
                 if (canvasActorHolder.GetChild(j).name.CompareTo(allScenes[currentChapter].canvasActors.objects[scene.selectedCanvasActors[i]].name) == 0)
                 {
-                    isNew = true;
+                    found = true;
                 }
             }
 
-            if (!isNew)
+            if (!found)
             {
                 GameObject newCanvasActor = Instantiate(allScenes[currentChapter].canvasActors.objects[scene.selectedCanvasActors[i]], canvasActorHolder, false);
                 newCanvasActor.name = newCanvasActor.name.Replace("(Clone)", string.Empty);
