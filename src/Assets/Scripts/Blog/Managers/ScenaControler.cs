@@ -38,8 +38,8 @@ namespace Blog
                 {
                    if(GlobalVariables.ShowStartLanguage())
                     {
-                        Animator olderJackAnimator = transform.Find("StartLanguage").GetComponent<Animator>();
-                        gameObject.GetComponent<MenuManager>().PlayOpenAnimation(olderJackAnimator);
+                        Animator startLanguageAnimator = transform.Find("StartLanguage").GetComponent<Animator>();
+                        gameObject.GetComponent<MenuManager>().PlayOpenAnimation(startLanguageAnimator);
                         transform.Find("MainMenu/PlayBtn").GetComponent<CanvasGroup>().alpha = 0.1f;
                         transform.Find("MainMenu/NativeAdsHolder").gameObject.SetActive(false);
                     }
@@ -189,8 +189,8 @@ namespace Blog
         
         public void ShowInsertName()
         {
-            Animator olderJackAnimator = transform.Find("InsertName").GetComponent<Animator>();
-            gameObject.GetComponent<MenuManager>().PlayOpenAnimation(olderJackAnimator);
+            Animator insertNameAnimator = transform.Find("InsertName").GetComponent<Animator>();
+            gameObject.GetComponent<MenuManager>().PlayOpenAnimation(insertNameAnimator);
         }
 
         public void SetScrollChapters()
