@@ -50,7 +50,7 @@ namespace Blog
 
         private void Start()
         {
-            if (!(SceneManager.GetActiveScene().name != "MainMenu"))
+            if (SceneManager.GetActiveScene().name == "MainMenu")
             {
                 SetRemoveAds();
                 SoundManager.instance.SoundAction("MainTheme");
