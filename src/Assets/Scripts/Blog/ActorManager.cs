@@ -651,8 +651,8 @@ namespace Blog
 
         public void FinishAnimationClock()
         {
-            GameObject clock = GameObject.Find("Talk").transform.Find("BlackCoverChoiceser").gameObject;
-            clock.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 2000);
+            GameObject blackCover = GameObject.Find("Talk").transform.Find("BlackCoverChoiceser").gameObject;
+            blackCover.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 2000);
         }
 
         /*Kissing*/
