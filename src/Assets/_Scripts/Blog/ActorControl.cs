@@ -648,8 +648,8 @@ namespace Blog
         {
 			if (this.name == "Me")
 			{
-				GameObject gk = transform.Find("SpriteMeshes/Body/SPRITE_Me_Weapon").gameObject;
-				gk.SetActive(onOff == "On" ? true : false);
+				GameObject weapon = transform.Find("SpriteMeshes/Body/SPRITE_Me_Weapon").gameObject;
+				weapon.SetActive(onOff == "On" ? true : false);
 				GlobalVariables.SetWeponBowOnMe(onOff);
 			}
 			else
@@ -662,8 +662,8 @@ namespace Blog
 		{
 			if (this.name == "Hiro")
 			{
-				GameObject gk = transform.Find("BONE_Hips/BONE_Spine_1/BONE_Spine_2/BONE_Spine_3/BONE_Neck/BONE_Head/SPRITE_Hiroki_Slem").gameObject;
-				gk.SetActive(onOff == "On" ? true : false);
+				GameObject helmet = transform.Find("BONE_Hips/BONE_Spine_1/BONE_Spine_2/BONE_Spine_3/BONE_Neck/BONE_Head/SPRITE_Hiroki_Slem").gameObject;
+				helmet.SetActive(onOff == "On" ? true : false);
 				
 			}
 			else
