@@ -262,8 +262,8 @@ namespace Blog
                 imgArrow.gameObject.SetActive(false);
             gameObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
 
-            bool isSound = _menuManager.PlayOpenSingleAnimaton(gameObject.GetComponent<Animator>());
-            if (!isSound)
+            bool isOpening = _menuManager.PlayOpenSingleAnimaton(gameObject.GetComponent<Animator>());
+            if (!isOpening)
                 AnimScaleFinish();
             else
                 SetColor();
