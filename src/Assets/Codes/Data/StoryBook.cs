@@ -798,13 +798,13 @@ namespace Blog
         public MyColor(string idC, int r, int g, int b)
         {
             idCol = idC;
-            col = new Color((float)r / 255.0f, (float)g / 255.0f, (float)b / 255.0f, 1);
+            col = new Color(r / 255.0f, g / 255.0f, b / 255.0f, 1);
         }
         public MyColor(string idC, int r, int g, int b, string s)
         {
             idCol = idC;
             shader = s;
-            col = new Color((float)r / 255.0f, (float)g / 255.0f, (float)b / 255.0f, 1);
+            col = new Color(r / 255.0f, g / 255.0f, b / 255.0f, 1);
         }
     }
     public class HairType
