@@ -883,10 +883,10 @@ namespace Blog
         public string idEarring;
         public string name;
 
-        public EarringType(string a, string b)
+        public EarringType(string idE, string n)
         {
-            idEarring = a;
-            name = b;
+            idEarring = idE;
+            name = n;
         }
     }
 }
