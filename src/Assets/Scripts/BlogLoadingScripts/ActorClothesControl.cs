@@ -187,8 +187,6 @@ namespace Blog{
         }
 
         public GameObjectList EquipClothes(int k, int id, Color col) {
-            GameObjectList temp = null;
-
             GameObjectList [] selected;
 
             switch(k){
@@ -221,8 +219,7 @@ namespace Blog{
                 go.SetActive(true);
             }
 
-            temp = selected[id];
-            return temp;
+            return selected[id];
 
         }
 
