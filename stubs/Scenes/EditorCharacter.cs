@@ -160,7 +160,6 @@ namespace Scenes
                 "textMyAvatarName", nameText, "textMyAvatarNameInput", input);
         }
 
-        /// <summary>The transition cover: opens when the scene starts; its close fires GoToNextScene (ScenaControler's moves).</summary>
         /// <summary>ScrollX/Viewport/Content; the EditorScroll that the category's button toggles sits on ScrollX.</summary>
         static GameObject Content(Transform parent, string scroll, bool active, bool editorScroll = true)
         {
