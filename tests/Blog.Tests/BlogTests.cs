@@ -1,4 +1,4 @@
-// Job 17: the blog. A returning player's progress is set as saved preferences; the blog opens from the story's SetTitle
+// The blog. A returning player's progress is set as saved preferences; the blog opens from the story's SetTitle
 // action, or (rule tests) as ScenaControler.GoToBlog takes the player there.
 using System.IO;
 using System.Linq;

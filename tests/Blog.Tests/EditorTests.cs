@@ -1,4 +1,4 @@
-// Jobs 16, 18, 27: the character editor, the rating scene and the actor test scene, driven through the host.
+// The character editor, the rating scene and the actor test scene, driven through the host.
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Blog.Tests
 {
-    // Jobs 5-9, 19, 20: the story read in Gameplay, from the main menu's Play to EndMenu and the next chapter.
+    // The story read in Gameplay, from the main menu's Play to EndMenu and the next chapter.
     public class GameplayTests
     {
         const string Talk = "Canvas/Panel/Talk/";

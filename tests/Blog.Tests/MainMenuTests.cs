@@ -1,4 +1,4 @@
-// Jobs 2, 3, 4, 10, 11, 21, 22, 24: the main menu, driven as a user does (Host.Click/Type/Back/Push, Look).
+// The main menu, driven as a user does (Host.Click/Type/Back/Push, Look).
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -26,7 +26,7 @@ namespace Blog.Tests
         }
 
         [Fact]
-        public void Job2_FirstRunAsksTheLanguageThenTheNameAndKeepsThem()
+        public void FirstRunAsksTheLanguageThenTheNameAndKeepsThem()
         {
             Game.Start();
             Host.Wait(5);
@@ -47,7 +47,7 @@ namespace Blog.Tests
         }
 
         [Fact]
-        public void Job2_AnEmptyNameIsRefusedAndTheOldNameStays()
+        public void AnEmptyNameIsRefusedAndTheOldNameStays()
         {
             Game.Start();
             Host.Wait(5);
@@ -58,7 +58,7 @@ namespace Blog.Tests
         }
 
         [Fact]
-        public void Job3_ChapterListShowsEachChapterWithItsStatusAndThePreview()
+        public void ChapterListShowsEachChapterWithItsStatusAndThePreview()
         {
             Game.ToMainMenu();
             var look = Host.Look();
@@ -87,7 +87,7 @@ namespace Blog.Tests
         }
 
         [Fact]
-        public void Job4_PlayLoadsTheChaptersFirstScene()
+        public void PlayLoadsTheChaptersFirstScene()
         {
             Game.ToMainMenu();
             Host.Click(Item + "[0]");
@@ -97,7 +97,7 @@ namespace Blog.Tests
         }
 
         [Fact]
-        public void Job4_Chapter2BeforeChapter1IsFinishedShowsThePopUp()
+        public void Chapter2BeforeChapter1IsFinishedShowsThePopUp()
         {
             Game.ToMainMenu();
             Host.Click(Item + "[1]");
@@ -109,7 +109,7 @@ namespace Blog.Tests
         }
 
         [Fact]
-        public void Job10_OptionsSoundVibrationLanguageNameFaqAndRate()
+        public void OptionsSoundVibrationLanguageNameFaqAndRate()
         {
             Game.ToMainMenu();
             Host.Click("Canvas/MainMenu/OptionsBtn");
@@ -142,7 +142,7 @@ namespace Blog.Tests
         }
 
         [Fact]
-        public void Job11_PrivacyPolicyTextsAndLinks()
+        public void PrivacyPolicyTextsAndLinks()
         {
             Game.ToMainMenu();
             Assert.StartsWith("refused", Host.Click("Canvas/Privacy/Link"));
@@ -159,7 +159,7 @@ namespace Blog.Tests
         }
 
         [Fact]
-        public void Job21_BackClosesTheOpenPanelThenAsksForTheExitAd()
+        public void BackClosesTheOpenPanelThenAsksForTheExitAd()
         {
             Game.ToMainMenu();
             Host.Back();
@@ -175,7 +175,7 @@ namespace Blog.Tests
         }
 
         [Fact]
-        public void Job22_PushUpdateShowsThePopUpInTheMenuOrRemembersIt()
+        public void PushUpdateShowsThePopUpInTheMenuOrRemembersIt()
         {
             Game.ToMainMenu();
             Host.Push("update", "5");
@@ -198,7 +198,7 @@ namespace Blog.Tests
         }
 
         [Fact]
-        public void Job24_TesterToolsForATestericName()
+        public void TesterToolsForATestericName()
         {
             Game.ToMainMenu(name: "Player");
             Assert.DoesNotContain("TestON", Host.Look());

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Blog.Tests
 {
-    // Jobs 12, 13, 14, 15, 23 and 26: shop and coins, chapter unlocks, timers, daily quest and loyalty, share, remove-ads.
+    // Shop and coins, chapter unlocks, timers, daily quest and loyalty, share, remove-ads.
     public class ShopTests
     {
         const string Scroll = "Canvas/Chapters/Holder_Chapters/ChapterScroll/Scroll/";
@@ -47,7 +47,7 @@ namespace Blog.Tests
         }
 
         [Fact]
-        public void Job12_TheShopShowsCoinsAndPricesAndAnUnpaidBuyGrantsNothing()
+        public void TheShopShowsCoinsAndPricesAndAnUnpaidBuyGrantsNothing()
         {
             Game.ToMainMenu();
             Host.Click("Canvas/MainMenu/ButtonShop");
@@ -64,7 +64,7 @@ namespace Blog.Tests
         }
 
         [Fact]
-        public void Job12_EachPaidProductGrantsWhatInAppPurchaserSays()
+        public void EachPaidProductGrantsWhatInAppPurchaserSays()
         {
             Game.ToMainMenu();
             Host.Click("Canvas/MainMenu/ButtonShop");
@@ -86,7 +86,7 @@ namespace Blog.Tests
         }
 
         [Fact]
-        public void Job13_FastPassSpends50CoinsAndTooFewOpensTheShop()
+        public void FastPassSpends50CoinsAndTooFewOpensTheShop()
         {
             Returning(("Coins", 40));
             Host.Click("Canvas/MainMenu/PlayBtn");
@@ -112,7 +112,7 @@ namespace Blog.Tests
         }
 
         [Fact]
-        public void Job13_ARewardedAdOpensTheFreeToUnlockChapter()
+        public void ARewardedAdOpensTheFreeToUnlockChapter()
         {
             Game.ToMainMenu();
             Host.Click(Chapter(3));
@@ -122,7 +122,7 @@ namespace Blog.Tests
         }
 
         [Fact]
-        public void Job14_LockedChaptersCountDownFromTheServerDateAndOpenWhenTheTimeIsUp()
+        public void LockedChaptersCountDownFromTheServerDateAndOpenWhenTheTimeIsUp()
         {
             Returning(Dates(DateTime.Now, 30));
             // the free-to-unlock timer starts: its local notification is handed to the Android side
@@ -141,7 +141,7 @@ namespace Blog.Tests
         }
 
         [Fact]
-        public void Job14_APreviewCountdownThatEndsAfterAnotherChapterIsShownLeavesThatChapterAsItIs()
+        public void APreviewCountdownThatEndsAfterAnotherChapterIsShownLeavesThatChapterAsItIs()
         {
             Returning(Dates(DateTime.Now, 5));
             Host.Click("Canvas/MainMenu/PlayBtn");
@@ -153,7 +153,7 @@ namespace Blog.Tests
         }
 
         [Fact]
-        public void Job14_ACounterStartedAfterTheServerTimeIsLostWaitsForIt()
+        public void ACounterStartedAfterTheServerTimeIsLostWaitsForIt()
         {
             // the time server answers the menu's first fetch only: the refetch five seconds on copies an unset time
             Saved();
@@ -178,7 +178,7 @@ namespace Blog.Tests
         }
 
         [Fact]
-        public void Job15_TheDaysQuestShowsItsIndicatorAndTheLoyaltyAwardAdds20Coins()
+        public void TheDaysQuestShowsItsIndicatorAndTheLoyaltyAwardAdds20Coins()
         {
             Returning(("LastLaunch", 4), ("LastQuestDate", DateTime.Now.Date.ToString()), ("CurrentQuest", 2), ("QuestProgress", 3));
             Assert.Equal("Fashion Week", GlobalVariables.currentQuest.title);
@@ -193,7 +193,7 @@ namespace Blog.Tests
         }
 
         [Fact]
-        public void Job15_ANewDayDrawsAQuestInTheStoryLanguageAndResetsItsProgress()
+        public void ANewDayDrawsAQuestInTheStoryLanguageAndResetsItsProgress()
         {
             Returning(("choosenLanguage", "_ar"), ("LastQuestDate", DateTime.Now.Date.AddDays(-1).ToString()), ("QuestProgress", 3));
             var quest = GlobalVariables.currentQuest;
@@ -206,7 +206,7 @@ namespace Blog.Tests
         }
 
         [Fact]
-        public void Job23_ShareWritesThePictureInTheSaveFolder()
+        public void ShareWritesThePictureInTheSaveFolder()
         {
             Game.ToMainMenu();
             Host.Click("Canvas/MainMenu/ButtonShare");
@@ -215,7 +215,7 @@ namespace Blog.Tests
         }
 
         [Fact]
-        public void Job26_APaidRemoveAdsHidesCrossPromoAndPromotionOpensFreeChaptersAndSkipsTheStartAd()
+        public void APaidRemoveAdsHidesCrossPromoAndPromotionOpensFreeChaptersAndSkipsTheStartAd()
         {
             Game.ToMainMenu();
             Assert.Contains("button Canvas/MainMenu/CrossPromo", Host.Look());

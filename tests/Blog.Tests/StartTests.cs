@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Blog.Tests
 {
-    // Jobs 1 and 25: the Loading scene, its three bars, the persistent objects, the no-internet and ad-consent panels.
+    // The Loading scene, its three bars, the persistent objects, the no-internet and ad-consent panels.
     public class StartTests
     {
         const string Panel = "InternetManager/Canvas/NoInternetPanel";
@@ -12,7 +12,7 @@ namespace Blog.Tests
         static void Offline(bool off) { Environment.SetEnvironmentVariable("BLOG_INTERNET", off ? "none" : null); }
 
         [Fact]
-        public void Job1_TheBarsFillThenTheMainMenuLoadsWithThePersistentObjects()
+        public void TheBarsFillThenTheMainMenuLoadsWithThePersistentObjects()
         {
             Game.Start();
             Assert.Equal("Loading", Host.Scene);
@@ -27,7 +27,7 @@ namespace Blog.Tests
         }
 
         [Fact]
-        public void Job1_WithoutInternetTheNoInternetPanelWaitsAndGoesOnWhenReachable()
+        public void WithoutInternetTheNoInternetPanelWaitsAndGoesOnWhenReachable()
         {
             try
             {
@@ -49,7 +49,7 @@ namespace Blog.Tests
         }
 
         [Fact]
-        public void Job1_ThePlayerAnswersAWaitWithoutANumberWithItsCommands()
+        public void ThePlayerAnswersAWaitWithoutANumberWithItsCommands()
         {
             Game.NewSave();
             Environment.SetEnvironmentVariable("BLOG_DATA_DIR", Game.DataDir);
@@ -63,7 +63,7 @@ namespace Blog.Tests
         }
 
         [Fact]
-        public void Job25_ThePanelsTextsAnUnpaidRemoveAdsAndExitQuits()
+        public void ThePanelsTextsAnUnpaidRemoveAdsAndExitQuits()
         {
             try
             {
@@ -90,7 +90,7 @@ namespace Blog.Tests
         }
 
         [Fact]
-        public void Job25_InArabicTheNoInternetPanelsTextsAreShaped()
+        public void InArabicTheNoInternetPanelsTextsAreShaped()
         {
             try
             {
