@@ -530,11 +530,11 @@ namespace Blog
             return 0;
         }
 
-        public static void SetNewBlog(int i, int j)
+        public static void SetNewBlog(int blogId, int chosenTitle)
         {
-            PlayerPrefs.SetInt("Blog_" + i, j);
+            PlayerPrefs.SetInt("Blog_" + blogId, chosenTitle);
 
-            newBlogId = i;
+            newBlogId = blogId;
             GameObject.Find("ButtonBlog").GetComponent<Button>().onClick.Invoke();
         }
 
