@@ -895,8 +895,7 @@ namespace Blog
 
         public static DateTime DateAdd(DateTime d1, DateTime d2)
         {
-            DateTime a = new DateTime(d1.Year + d2.Year, 1, 1).AddMonths(d1.Month + d2.Month - 1).AddDays(d1.Day + d2.Day - 1).AddHours(d1.Hour + d2.Hour).AddMinutes(d1.Minute + d2.Minute).AddSeconds(d1.Second + d2.Second);
-            return a;
+            return new DateTime(d1.Year + d2.Year, 1, 1).AddMonths(d1.Month + d2.Month - 1).AddDays(d1.Day + d2.Day - 1).AddHours(d1.Hour + d2.Hour).AddMinutes(d1.Minute + d2.Minute).AddSeconds(d1.Second + d2.Second);
         }
 
         public static void SetTackaForArabian(ref string resultStr)
