@@ -233,10 +233,9 @@ public class LanguageManager : MonoBehaviour
         GeneralGlobalVariables.SetMyLanguge(name);
         chosenLanguage = name;
         RefreshTexts();
-		GameObject[] array = arrAllMeniWithLanguage;
 
-        foreach (GameObject gameObject in array)
-			gameObject.GetComponent<LanguageBase>().OnLanguageChange();
+        foreach (GameObject menu in arrAllMeniWithLanguage)
+			menu.GetComponent<LanguageBase>().OnLanguageChange();
     }
 
     public static void RefreshTexts()
