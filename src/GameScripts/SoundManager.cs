@@ -485,7 +485,7 @@ public class SoundManager : MonoBehaviour
 		yield return null;
 	}
 
-	IEnumerator ChangeMusicToTwo(bool t)
+	IEnumerator ChangeMusicToTwo(bool toTwo)
 	{
 		float minimumVolume = -60;
 		float startVolume = 0;
@@ -497,7 +497,7 @@ public class SoundManager : MonoBehaviour
 			startVolume -= 1;
 			riseVolume -= 3;
 
-			if(t)
+			if(toTwo)
 			{
 				audioMixer.SetFloat("VolumeOne", startVolume);
 
