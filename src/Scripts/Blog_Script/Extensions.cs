@@ -2,33 +2,33 @@ using UnityEngine;
 
 internal static class Extensions
 {
-	public static Animator Animator(this GameObject getAnimaatora)
+	public static Animator Animator(this GameObject gameObject)
 	{
-		return getAnimaatora.GetComponent<Animator>();
+		return gameObject.GetComponent<Animator>();
 	}
 
-	public static TextMesh TextMesh(this GameObject getAnimaatora)
+	public static TextMesh TextMesh(this GameObject gameObject)
 	{
-		return getAnimaatora.GetComponent<TextMesh>();
+		return gameObject.GetComponent<TextMesh>();
 	}
 
-	public static SpriteRenderer SpriteRenderer(this GameObject getAnimaatora)
+	public static SpriteRenderer SpriteRenderer(this GameObject gameObject)
 	{
-		return getAnimaatora.GetComponent<SpriteRenderer>();
+		return gameObject.GetComponent<SpriteRenderer>();
 	}
 
-	public static Animator Animator(this Transform getAnimaatora)
+	public static Animator Animator(this Transform transform)
 	{
-		return getAnimaatora.GetComponent<Animator>();
+		return transform.GetComponent<Animator>();
 	}
 
-	public static TextMesh TextMesh(this Transform getAnimaatora)
+	public static TextMesh TextMesh(this Transform transform)
 	{
-		return getAnimaatora.GetComponent<TextMesh>();
+		return transform.GetComponent<TextMesh>();
 	}
 
-	public static SpriteRenderer SpriteRenderer(this Transform getAnimaatora)
+	public static SpriteRenderer SpriteRenderer(this Transform transform)
 	{
-		return getAnimaatora.GetComponent<SpriteRenderer>();
+		return transform.GetComponent<SpriteRenderer>();
 	}
 }
