@@ -27,8 +27,7 @@ namespace UnityEngine
                 return copy;
             }
             var map = new Dictionary<object, object>();
-            GameObject clone;
-            clone = Engine.BuildAsset(() => CloneTree(source, map));
+            GameObject clone = Engine.BuildAsset(() => CloneTree(source, map));
             foreach (var pair in map.ToList())
                 if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, map);
             clone.name = source.name + "(Clone)";
