@@ -25,9 +25,9 @@ namespace Blog {
 			PushToOld();
 			GameObject NewMessage;
 			if (me) {
-				NewMessage = Instantiate(meMessage, messageApp, false) as GameObject;
+				NewMessage = Instantiate(meMessage, messageApp, false);
 			} else {
-				NewMessage = Instantiate(otherMessage, messageApp, false) as GameObject;
+				NewMessage = Instantiate(otherMessage, messageApp, false);
 			}
 			messages.Add(NewMessage);
 			StartCoroutine(WaitForScroll());

@@ -86,7 +86,7 @@ namespace Blog
 
 		public GameObject AddButton(int i)
 		{
-			GameObject btn = Instantiate(buttonEmpty, buttonEmpty.transform.position, buttonEmpty.transform.rotation) as GameObject;
+			GameObject btn = Instantiate(buttonEmpty, buttonEmpty.transform.position, buttonEmpty.transform.rotation);
 			btn.SetActive(true);
 			btn.transform.SetParent(transform);
 			btn.transform.localScale = buttonEmpty.transform.localScale;
