@@ -26,7 +26,6 @@ namespace Blog
 			transform.parent.GetComponent<ScrollRect>().onValueChanged.AddListener((Vector2 a) =>
 			{
 				OnScrolling();
-				return;
 			});
 		}
 
