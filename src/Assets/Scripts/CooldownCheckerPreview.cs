@@ -23,8 +23,8 @@ namespace Blog
         public void SetCoolDown()
         {
             //ako je timer ostao da se odbrojava u storymenuu otvori locker i brise ga
-            System.DateTime currentDate = System.DateTime.Now.Add(timeTillUnlock);
-            if (currentDate > System.DateTime.Now)
+            System.DateTime unlockDate = System.DateTime.Now.Add(timeTillUnlock);
+            if (unlockDate > System.DateTime.Now)
             {
                 timer.transform.parent.gameObject.SetActive(true);
                 StopAllCoroutines();

@@ -206,9 +206,9 @@ public class NotificationLogic : MonoBehaviour
         start = start.AddSeconds(duration);
 
 
-        int elapsedTicks = (int)(start - now).TotalSeconds;
+        int secondsLeft = (int)(start - now).TotalSeconds;
 
-        return elapsedTicks;
+        return secondsLeft;
     }
 
 
